@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Text.RegularExpressions;
 
 /// <summary>
-/// Signature for a per-category check that returns an int.
+/// Signature for a per-category check: takes the range needed to complete it and returns an int.
 /// </summary>
-public delegate int AchievCheckFunction();
+public delegate int AchievCheckFunction(int range);
 /// <summary>
 /// One achievement: its category, display texts, shield image name, progress counter and the range
 /// needed to complete it.

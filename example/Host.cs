@@ -1,0 +1,194 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class HostOptions
+{
+	public string SaveFolder = Path.Combine(Path.GetTempPath(), "game-save");
+	public bool Online;
+	public int? Seed;
+	public string FirstScene = "Intro";
+}
+
+/// <summary>
+/// Runs the engine stand-in with the host's scenes and carries out the player's commands (README).
+/// </summary>
+public class Host
+{
+	readonly HostOptions options;
+	readonly TextWriter output;
+
+	public Host(HostOptions options, TextWriter output)
+	{
+		this.options = options;
+		this.output = output;
+	}
+
+	public bool Quit => Engine.QuitRequested;
+
+	public void Start()
+	{
+		Engine.Reset();
+		Directory.CreateDirectory(options.SaveFolder);
+		Application.persistentDataPath = options.SaveFolder;
+		Application.internetReachability = options.Online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+		if (options.Seed.HasValue) UnityEngine.Random.Seed(options.Seed.Value);
+		Engine.SceneBuilder = Scenes.Build;
+		Engine.LoadScene(options.FirstScene);
+		Engine.Step();
+		Flush();
+	}
+
+	public void Execute(string line)
+	{
+		line = line.Trim();
+		if (line.Length == 0 || line.StartsWith("#")) return;
+		var parts = line.Split(' ', 2);
+		string arg = parts.Length > 1 ? parts[1].Trim() : "";
+		try
+		{
+			switch (parts[0])
+			{
+				case "wait": Engine.Run(Number(arg)); break;
+				case "tap": Input.PressMouse(); Engine.Step(); break;
+				case "back": Input.PressEscape(); Engine.Step(); break;
+				case "shoot": Shoot(); break;
+				case "click": Click(arg); break;
+				case "call": Call(arg); break;
+				case "type": TypeText(arg); break;
+				case "press": Press(arg); break;
+				case "background": Engine.Background(Number(arg)); Engine.Step(); break;
+				case "load": Application.LoadLevel(arg); Engine.Step(); break;
+				case "show": Show(); break;
+				case "where": Where(arg); break;
+				case "quit": Application.Quit(); break;
+				default: output.WriteLine("unknown command: " + parts[0]); break;
+			}
+		}
+		catch (HostException e) { output.WriteLine("error: " + e.Message); }
+		Flush();
+	}
+
+	class HostException : Exception { public HostException(string m) : base(m) { } }
+
+	static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+	void Flush()
+	{
+		foreach (var entry in EventLog.Drain()) output.WriteLine("* " + entry);
+	}
+
+	static GameObject Active(string name) =>
+		Engine.SceneObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy)
+		?? throw new HostException("no active object " + name);
+
+	void Click(string name)
+	{
+		var button = Engine.SceneObjects.Where(g => g.name == name && g.activeInHierarchy)
+			.Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null)
+			?? throw new HostException("no active button " + name);
+		button.Press();
+		Engine.Step();
+	}
+
+	void TypeText(string arg)
+	{
+		var parts = arg.Split(' ', 2);
+		var field = Active(parts[0]).GetComponent<InputField>() ?? throw new HostException("no input field " + parts[0]);
+		field.Submit(parts.Length > 1 ? parts[1] : "");
+		Engine.Step();
+	}
+
+	void Press(string arg)
+	{
+		var parts = arg.Split(' ');
+		var go = Active(parts[0]);
+		var down = go.GetComponentsInChildren<MonoBehaviour>().OfType<IPointerDownHandler>().ToList();
+		var up = go.GetComponentsInChildren<MonoBehaviour>().OfType<IPointerUpHandler>().ToList();
+		foreach (var h in down) h.OnPointerDown(new PointerEventData());
+		Engine.Run(Number(parts[1]));
+		foreach (var h in up) h.OnPointerUp(new PointerEventData());
+		Engine.Step();
+	}
+
+	void Call(string arg)
+	{
+		var parts = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		int dot = parts[0].LastIndexOf('.');
+		if (dot < 0) throw new HostException("call Type.method [args]");
+		string typeName = parts[0].Substring(0, dot), methodName = parts[0].Substring(dot + 1);
+		var target = Engine.SceneObjects.Where(g => g.activeInHierarchy)
+			.SelectMany(g => g.GetComponentsInChildren<Component>())
+			.FirstOrDefault(c => c.GetType().Name == typeName)
+			?? throw new HostException("no active " + typeName);
+		var args = parts.Skip(1).ToArray();
+		var method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+			.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length)
+			?? throw new HostException("no public method " + methodName + " with " + args.Length + " arguments on " + typeName);
+		var values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+		try { method.Invoke(target, values); }
+		catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
+		Engine.Step();
+	}
+
+	static object Convert(string s, Type type)
+	{
+		if (type == typeof(Color))
+		{
+			int rgb = int.Parse(s.TrimStart('#'), NumberStyles.HexNumber);
+			return new Color((rgb >> 16 & 255) / 255f, (rgb >> 8 & 255) / 255f, (rgb & 255) / 255f);
+		}
+		if (type == typeof(string)) return s;
+		return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>Waits until the crosshair is over a target not yet hit, then taps: the player's eye.</summary>
+	void Shoot()
+	{
+		for (int frame = 0; frame < 60 * 60; frame++)
+		{
+			var sights = SightsMove.Instance;
+			if (sights == null) throw new HostException("no sights in this scene");
+			var hit = Physics2D.Raycast(new Vector2(sights.getHorizPos(), sights.getVertPos()), Vector2.zero);
+			var elem = hit.collider != null ? hit.collider.GetComponent<ElemStatus>() : null;
+			if (elem != null && !elem.alreadyHit() && !PlayManager.Instance.gameIsStopped())
+			{
+				Input.PressMouse();
+				Engine.Step();
+				return;
+			}
+			Engine.Step();
+		}
+		throw new HostException("the crosshair passed over no target in 60 s");
+	}
+
+	void Show()
+	{
+		output.WriteLine("scene: " + Application.loadedLevelName);
+		foreach (var go in Engine.SceneObjects.Where(g => g.activeInHierarchy).ToList())
+		{
+			foreach (var text in Engine.Components(go).OfType<Text>())
+				output.WriteLine($"{go.name}: {text.text.Replace("\n", "\\n")}");
+			foreach (var image in Engine.Components(go).OfType<Image>().Where(i => i.sprite != null))
+				output.WriteLine($"{go.name}: [{image.sprite.name}]");
+		}
+		if (SightsMove.Instance != null)
+		{
+			var sights = SightsMove.Instance;
+			output.WriteLine($"crosshair: ({sights.getHorizPos():F2}, {sights.getVertPos():F2})");
+			foreach (var elem in Engine.SceneObjects.Where(g => g.activeInHierarchy && g.tag == "AimElem").Select(g => g.GetComponent<ElemStatus>()).Where(e => e != null))
+				output.WriteLine($"target {elem.name}: {elem.transform.position} {(elem.alreadyHit() ? "hit" : "not hit")}");
+		}
+	}
+
+	void Where(string name)
+	{
+		foreach (var go in Engine.SceneObjects.Where(g => g.name == name && g.activeInHierarchy))
+			output.WriteLine($"{name}: {go.transform.position}");
+	}
+}

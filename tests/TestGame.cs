@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The program as the README starts it, on a save folder of its own: commands in, printed lines out.
+/// Any exception a script throws fails the test.
+/// </summary>
+public sealed class TestGame : IDisposable
+{
+	public readonly string SaveFolder;
+	readonly bool online;
+	StringWriter output;
+	Host host;
+
+	public TestGame(string scene = "MainMenu", bool online = false, string saveFolder = null)
+	{
+		this.online = online;
+		SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Start(scene);
+	}
+
+	/// <summary>Starts the program again on the same save folder.</summary>
+	public void Start(string scene)
+	{
+		output = new StringWriter();
+		host = new Host(new HostOptions { SaveFolder = SaveFolder, Online = online, Seed = 7, FirstScene = scene }, output);
+		host.Start();
+		CheckErrors();
+	}
+
+	/// <summary>Runs the commands and returns what they printed.</summary>
+	public string Do(params string[] commands)
+	{
+		output.GetStringBuilder().Clear();
+		foreach (var c in commands) host.Execute(c);
+		CheckErrors();
+		return output.ToString();
+	}
+
+	static void CheckErrors()
+	{
+		var errors = Engine.Errors.ToList();
+		Engine.Errors.Clear();
+		Assert.True(errors.Count == 0, string.Join("\n", errors));
+	}
+
+	/// <summary>The line "name: value" that show prints for an object.</summary>
+	public string Shown(string name) =>
+		Do("show").Split('\n').Select(l => l.TrimEnd('\r')).FirstOrDefault(l => l.StartsWith(name + ": "))?.Substring(name.Length + 2);
+
+	public static GameObject Active(string name) => Engine.SceneObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		try { Directory.Delete(SaveFolder, true); } catch (IOException) { }
+	}
+}
