@@ -50,6 +50,7 @@ public class Host
 		if (line.Length == 0 || line.StartsWith("#")) return;
 		var parts = line.Split(' ', 2);
 		string arg = parts.Length > 1 ? parts[1].Trim() : "";
+		int loads = Engine.SceneLoads;
 		try
 		{
 			switch (parts[0])
@@ -71,6 +72,9 @@ public class Host
 			}
 		}
 		catch (HostException e) { output.WriteLine("error: " + e.Message); }
+		// A scene loaded by the command gets its first frame (its scripts' Start), as the engine
+		// runs before it draws that scene.
+		if (Engine.SceneLoads != loads && !Quit) Engine.Step();
 		Flush();
 	}
 
@@ -147,24 +151,37 @@ public class Host
 		return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>Waits until the crosshair is over a target not yet hit, then taps: the player's eye.</summary>
+	/// <summary>
+	/// Waits until the crosshair is over a target not yet hit, and still will be on the next frame
+	/// as it moves, then taps: the player's eye.
+	/// </summary>
 	void Shoot()
 	{
+		Vector2? previous = null;
 		for (int frame = 0; frame < 60 * 60; frame++)
 		{
 			var sights = SightsMove.Instance;
 			if (sights == null) throw new HostException("no sights in this scene");
-			var hit = Physics2D.Raycast(new Vector2(sights.getHorizPos(), sights.getVertPos()), Vector2.zero);
-			var elem = hit.collider != null ? hit.collider.GetComponent<ElemStatus>() : null;
-			if (elem != null && !elem.alreadyHit() && !PlayManager.Instance.gameIsStopped())
+			var now = new Vector2(sights.getHorizPos(), sights.getVertPos());
+			var next = previous.HasValue ? now + (now - previous.Value) : now;
+			var target = TargetAt(now);
+			if (target != null && TargetAt(next) == target && !PlayManager.Instance.gameIsStopped())
 			{
 				Input.PressMouse();
 				Engine.Step();
 				return;
 			}
+			previous = now;
 			Engine.Step();
 		}
 		throw new HostException("the crosshair passed over no target in 60 s");
+	}
+
+	static ElemStatus TargetAt(Vector2 point)
+	{
+		var hit = Physics2D.Raycast(point, Vector2.zero);
+		var elem = hit.collider != null ? hit.collider.GetComponent<ElemStatus>() : null;
+		return elem != null && !elem.alreadyHit() ? elem : null;
 	}
 
 	void Show()

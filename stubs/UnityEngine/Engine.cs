@@ -32,6 +32,7 @@ namespace UnityEngine
 		public static readonly List<Exception> Errors = new List<Exception>();
 		public static bool QuitRequested { get; internal set; }
 		public static int Frame { get; private set; }
+		public static int SceneLoads { get; private set; }
 		/// <summary>Added to every clock per frame on top of FrameTime; a test may skew the game's clock.</summary>
 		public static float GameClockSkew;
 		/// <summary>The device's own clock, which the host advances with the frames and in the background.</summary>
@@ -61,6 +62,7 @@ namespace UnityEngine
 			pendingScene = null;
 			QuitRequested = false;
 			Frame = 0;
+			SceneLoads = 0;
 			GameClockSkew = 0;
 			DeviceClock = 0;
 			Time.Reset();
@@ -85,6 +87,7 @@ namespace UnityEngine
 		{
 			string name = pendingScene;
 			pendingScene = null;
+			SceneLoads++;
 			foreach (var go in all.Where(g => g.transform.parent == null && !g.kept && !g.destroyed).ToList())
 				DestroyNow(go);
 			all.RemoveAll(g => g.destroyed);

@@ -1,0 +1,131 @@
+using DG.Tweening;
+using UnityEngine;
+using Xunit;
+
+public class PlayTests
+{
+	/// <summary>Starts level 1 from the menu on a new save (the help already seen) and closes the tip.</summary>
+	static TestGame LevelOne()
+	{
+		var game = new TestGame();
+		LevelManager.Instance.showedHelpWindow = true;
+		game.Do("call MenuManager.runSelectedLevel", "wait 4.1", "click TipPanel");
+		Assert.Equal("Level001", Application.loadedLevelName);
+		return game;
+	}
+
+	static void AimAt(Vector3 point)
+	{
+		var sights = SightsMove.Instance;
+		sights.horizSight.position = new Vector3(point.x, sights.horizSight.position.y, -0.1f);
+		sights.vertSight.position = new Vector3(sights.vertSight.position.x, point.y, -0.1f);
+	}
+
+	static Vector3 Target(string name) => TestGame.Active(name).transform.position;
+
+	[Fact]
+	public void HittingEveryTargetPassesTheLevelAndOpensTheNext()
+	{
+		using var game = LevelOne();
+		Assert.Equal("3", game.Shown("RemainShots"));
+		var played = game.Do("shoot", "shoot", "shoot", "wait 4");
+		Assert.DoesNotContain("error", played);
+		Assert.Equal("2", game.Shown("NextLevelNumberText"));
+		Assert.True(LevelManager.Instance.isLevelAvailable(2));
+		Assert.Equal(3, LevelManager.Instance.sumHits());
+
+		game.Do("click NextLevelButton");
+		Assert.Equal("Level002", Application.loadedLevelName);
+		var shown = game.Do("show");
+		Assert.True(shown.Contains("LevelText: 2"), shown);
+	}
+
+	[Fact]
+	public void AMissFailsTheLevelAndRetryCountsAnotherAttempt()
+	{
+		using var game = LevelOne();
+		AimAt(new Vector3(3.5f, -3.5f));
+		PlayManager.Instance.makeShot();
+		game.Do("wait 1.5");
+		Assert.Equal("MISSED SHOT", game.Shown("FailReason"));
+		Assert.NotNull(TestGame.Active("FailWindow(Clone)"));
+		Assert.Equal("2", game.Shown("RemainShots"));
+
+		game.Do("click RetryLevelButton", "wait 0.6");
+		Assert.Equal("ATTEMPT 2", game.Shown("AttemptCounter(Clone)"));
+	}
+
+	[Fact]
+	public void TheBackKeyPausesTimeAndTheMenuButtonLeaves()
+	{
+		using var game = LevelOne();
+		game.Do("wait 0.5", "back");
+		Assert.Equal(0, Time.timeScale);
+		Assert.NotNull(TestGame.Active("PauseWindow(Clone)"));
+		string crosshair = game.Do("show").Split("crosshair: ")[1].Split('\n')[0];
+		game.Do("wait 2");
+		Assert.Equal(crosshair, game.Do("show").Split("crosshair: ")[1].Split('\n')[0]);
+
+		game.Do("click ResumeButton", "wait 0.5");
+		Assert.Equal(1, Time.timeScale);
+		Assert.NotEqual(crosshair, game.Do("show").Split("crosshair: ")[1].Split('\n')[0]);
+		game.Do("back", "click BackToMenuPause");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.Equal("1", game.Shown("ActLevelText"));
+	}
+
+	[Fact]
+	public void TheShotFindsTheShapeThroughThePacksRotationAndScale()
+	{
+		using var game = LevelOne();
+		var pack = TestGame.Active("TargetPack").transform;
+		pack.rotation = Quaternion.Euler(0, 0, 90);
+		pack.localScale = new Vector3(1.5f, 1.5f, 1);
+		// The circle sits at (1.6, 0.4) in the pack: turned a quarter and scaled it is at (-0.6, 2.4).
+		AimAt(new Vector3(-0.6f, 2.4f));
+		PlayManager.Instance.makeShot();
+		Assert.True(TestGame.Active("Circle").GetComponent<ElemStatus>().alreadyHit());
+		Assert.False(PlayManager.Instance.gameIsStopped());
+	}
+
+	[Fact]
+	public void ASecondShotOnAHitShapeIsAMiss()
+	{
+		using var game = LevelOne();
+		AimAt(Target("Square"));
+		PlayManager.Instance.makeShot();
+		PlayManager.Instance.makeShot();
+		game.Do("wait 1.5");
+		Assert.Equal("MISSED SHOT", game.Shown("FailReason"));
+		Assert.Equal(1, LevelManager.Instance.sumHits());
+	}
+
+	[Fact]
+	public void TheShotBudgetIsTheNumberOfAimElems()
+	{
+		using var game = new TestGame();
+		Engine.SceneBuilder = name =>
+		{
+			bool built = Scenes.Build(name);
+			if (name == "Level001") Scenes.Obj("Decoration", GameObject.Find("TargetPack"));
+			return built;
+		};
+		game.Do("load Level001");
+		Assert.Equal(4, TestGame.Active("TargetPack").transform.childCount);
+		Assert.Equal("3", game.Shown("RemainShots"));
+	}
+
+	[Fact]
+	public void TheTargetPackTurnsAsItsTrackSays()
+	{
+		using var game = new TestGame();
+		LevelManager.Instance.setPassedForLevel(1);
+		game.Do("load Level002", "wait 4.1", "click TipPanel");
+		var pack = TestGame.Active("TargetPack").transform;
+		float before = pack.eulerAngles.z;
+		game.Do("wait 3");
+		// The default track: a relative 30 degree linear turn each second, looping incrementally.
+		float turned = (before - pack.eulerAngles.z + 360) % 360;
+		Assert.InRange(turned, 85f, 95f);
+	}
+}
