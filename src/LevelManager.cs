@@ -396,8 +396,8 @@ public class LevelManager : MonoBehaviour {
 		int minLevel = (rangeNumber - 1) * 25 + 1;
 		int maxLevel = rangeNumber * 25;
 
-		// With rangeNumber 3 the leaderboard id ends in "51-75".
-		string leaderboard = "leaderboard_total_shots_to_complete_levels_" + minLevel + "-" + maxLevel;
+		// With rangeNumber 3 the leaderboard id ends in "5175", the board the other scripts read.
+		string leaderboard = "leaderboard_shots_to_complete_levels_" + minLevel + maxLevel;
 
 		PlayStoreManager.Instance.submitScoreForLeaderboard(leaderboard, totalShoots);
 	}

@@ -1140,7 +1140,8 @@ public class PlayManager : MonoBehaviour {
 		groupCompletePanel.SetActive (showGroupCompletePanel);
 
 		// Up to three success panels slide in one after another, in this fixed priority order. The
-		// group-complete panel is always appended last by the sequence itself.
+		// group-complete panel is appended last by the sequence itself, or slides in alone when it
+		// is the only panel.
 		if (showAchievsPanel && showRecordPanel && showGiftUndoPanel) {
 			prepareSuccessPanelSequence (achievsPanelRectTrans, giftUndoPanelRectTrans, newRecordPanelRectTrans);
 		} else if (showAchievsPanel && showRecordPanel) {
@@ -1155,6 +1156,8 @@ public class PlayManager : MonoBehaviour {
 			prepareSuccessPanelSequence (newRecordPanelRectTrans, null, null);
 		} else if (showAchievsPanel) {
 			prepareSuccessPanelSequence (achievsPanelRectTrans, null, null);
+		} else if (showGroupCompletePanel) {
+			groupCompletePanelRectTrans.DOAnchorPosX (0, 0.7f).SetEase (Ease.OutBack);
 		}
 	}
 

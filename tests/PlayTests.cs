@@ -14,13 +14,6 @@ public class PlayTests
 		return game;
 	}
 
-	static void AimAt(Vector3 point)
-	{
-		var sights = SightsMove.Instance;
-		sights.horizSight.position = new Vector3(point.x, sights.horizSight.position.y, -0.1f);
-		sights.vertSight.position = new Vector3(sights.vertSight.position.x, point.y, -0.1f);
-	}
-
 	static Vector3 Target(string name) => TestGame.Active(name).transform.position;
 
 	[Fact]
@@ -28,8 +21,7 @@ public class PlayTests
 	{
 		using var game = LevelOne();
 		Assert.Equal("3", game.Shown("RemainShots"));
-		var played = game.Do("shoot", "shoot", "shoot", "wait 4");
-		Assert.DoesNotContain("error", played);
+		game.PassLevel();
 		Assert.Equal("2", game.Shown("NextLevelNumberText"));
 		Assert.True(LevelManager.Instance.isLevelAvailable(2));
 		Assert.Equal(3, LevelManager.Instance.sumHits());
@@ -44,9 +36,7 @@ public class PlayTests
 	public void AMissFailsTheLevelAndRetryCountsAnotherAttempt()
 	{
 		using var game = LevelOne();
-		AimAt(new Vector3(3.5f, -3.5f));
-		PlayManager.Instance.makeShot();
-		game.Do("wait 1.5");
+		game.Miss();
 		Assert.Equal("MISSED SHOT", game.Shown("FailReason"));
 		Assert.NotNull(TestGame.Active("FailWindow(Clone)"));
 		Assert.Equal("2", game.Shown("RemainShots"));
@@ -82,7 +72,7 @@ public class PlayTests
 		pack.rotation = Quaternion.Euler(0, 0, 90);
 		pack.localScale = new Vector3(1.5f, 1.5f, 1);
 		// The circle sits at (1.6, 0.4) in the pack: turned a quarter and scaled it is at (-0.6, 2.4).
-		AimAt(new Vector3(-0.6f, 2.4f));
+		TestGame.AimAt(new Vector3(-0.6f, 2.4f));
 		PlayManager.Instance.makeShot();
 		Assert.True(TestGame.Active("Circle").GetComponent<ElemStatus>().alreadyHit());
 		Assert.False(PlayManager.Instance.gameIsStopped());
@@ -92,7 +82,7 @@ public class PlayTests
 	public void ASecondShotOnAHitShapeIsAMiss()
 	{
 		using var game = LevelOne();
-		AimAt(Target("Square"));
+		TestGame.AimAt(Target("Square"));
 		PlayManager.Instance.makeShot();
 		PlayManager.Instance.makeShot();
 		game.Do("wait 1.5");

@@ -53,6 +53,37 @@ public sealed class TestGame : IDisposable
 	public string Shown(string name) =>
 		Do("show").Split('\n').Select(l => l.TrimEnd('\r')).FirstOrDefault(l => l.StartsWith(name + ": "))?.Substring(name.Length + 2);
 
+	/// <summary>Opens a level through the developer scene (every level below it passed) and closes its tip.</summary>
+	public void PlayLevel(int level)
+	{
+		Do($"load DevMode{level:000}");
+		if (Active("TipPanel") != null) Do("wait 4.1", "click TipPanel");
+	}
+
+	/// <summary>Hits every target and waits for the success window.</summary>
+	public string PassLevel()
+	{
+		string played = Do("shoot", "shoot", "shoot", "wait 4");
+		Assert.DoesNotContain("error", played);
+		return played;
+	}
+
+	/// <summary>Puts the crosshair on a point, as the sights' tracks would.</summary>
+	public static void AimAt(Vector3 point)
+	{
+		var sights = SightsMove.Instance;
+		sights.horizSight.position = new Vector3(point.x, sights.horizSight.position.y, -0.1f);
+		sights.vertSight.position = new Vector3(sights.vertSight.position.x, point.y, -0.1f);
+	}
+
+	/// <summary>A shot with the crosshair off every target; the fail window is up after it.</summary>
+	public void Miss()
+	{
+		AimAt(new Vector3(3.5f, -3.5f));
+		PlayManager.Instance.makeShot();
+		Do("wait 1.5");
+	}
+
 	public static GameObject Active(string name) => Engine.SceneObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
 	public void Dispose()

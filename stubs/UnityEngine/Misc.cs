@@ -51,8 +51,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 1080;
-		public static int height = 1920;
+		public static int width = 720;
+		public static int height = 1280;
 		public static SleepTimeout sleepTimeout;
 	}
 
