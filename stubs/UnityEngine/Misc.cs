@@ -145,11 +145,23 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
+		internal Renderer owner;
 	}
 
 	public class Renderer : Component
 	{
-		public Material material = new Material();
+		Material mat;
+
+		/// <summary>As in the engine, each renderer gets its own copy of the material on first use.</summary>
+		public Material material
+		{
+			get
+			{
+				if (mat == null || mat.owner != this) mat = new Material { color = mat?.color ?? Color.white, owner = this };
+				return mat;
+			}
+			set => mat = value;
+		}
 	}
 
 	public class SpriteRenderer : Renderer
