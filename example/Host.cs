@@ -194,13 +194,12 @@ public class Host
 			foreach (var image in Engine.Components(go).OfType<Image>().Where(i => i.sprite != null))
 				output.WriteLine($"{go.name}: [{image.sprite.name}]");
 		}
-		if (SightsMove.Instance != null)
-		{
-			var sights = SightsMove.Instance;
-			output.WriteLine($"crosshair: ({sights.getHorizPos():F2}, {sights.getVertPos():F2})");
-			foreach (var elem in Engine.SceneObjects.Where(g => g.activeInHierarchy && g.tag == "AimElem").Select(g => g.GetComponent<ElemStatus>()).Where(e => e != null))
-				output.WriteLine($"target {elem.name}: {elem.transform.position} {(elem.alreadyHit() ? "hit" : "not hit")}");
-		}
+		var crosshair = SightsMove.Instance != null ? new Vector2(SightsMove.Instance.getHorizPos(), SightsMove.Instance.getVertPos())
+			: SightMoveHowToPlay.Instance != null ? new Vector2(SightMoveHowToPlay.Instance.getHorizPos(), SightMoveHowToPlay.Instance.getVertPos())
+			: (Vector2?)null;
+		if (crosshair.HasValue) output.WriteLine($"crosshair: ({crosshair.Value.x:F2}, {crosshair.Value.y:F2})");
+		foreach (var elem in Engine.SceneObjects.Where(g => g.activeInHierarchy && g.tag == "AimElem").Select(g => g.GetComponent<ElemStatus>()).Where(e => e != null))
+			output.WriteLine($"target {elem.name}: {elem.transform.position} {(elem.alreadyHit() ? "hit" : "not hit")}");
 	}
 
 	void Where(string name)

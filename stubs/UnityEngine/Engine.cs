@@ -267,6 +267,8 @@ namespace UnityEngine
 
 		// Placeholders
 
+		public static bool IsPlaceholder(GameObject go) => go.placeholder;
+
 		/// <summary>A blank active object that stands for scene content no one created.</summary>
 		public static GameObject Placeholder(string name) => new GameObject(name) { placeholder = true };
 
