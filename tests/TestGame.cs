@@ -17,8 +17,11 @@ public sealed class TestGame : IDisposable
 	StringWriter output;
 	Host host;
 
-	public TestGame(string scene = "MainMenu", bool online = false, string saveFolder = null)
+	public TestGame(string scene = "MainMenu", bool online = false, string saveFolder = null, int proxyPort = 9)
 	{
+		// No request leaves this machine: the web stand-in goes through a proxy here (a closed port
+		// unless a test serves one).
+		System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + proxyPort);
 		this.online = online;
 		SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Start(scene);

@@ -267,10 +267,13 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A real HTTP GET, in the background; the scripts poll isDone.</summary>
+	/// <summary>
+	/// A real HTTP GET, in the background; the scripts poll isDone. It goes through the HTTP proxy
+	/// the environment names (http_proxy), so a run can point it at a server on this machine.
+	/// </summary>
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<string> task;
 
 		public WWW(string url)
