@@ -49,12 +49,12 @@ public class ShopTests
 		Assert.True(LevelManager.Instance.isAdFree());
 		Assert.Contains("admob: destroy banner", events);
 		Assert.Null(TestGame.Active("RemoveAds"));
-		game.Start("MainMenu");
-		Assert.True(LevelManager.Instance.isAdFree());
 
 		string again = game.Do("call UIManager.buyRemoveAds");
 		Assert.Contains("already owned", again);
 		Assert.Equal("Already unlocked!\\nUse Restore Purchases.", game.Shown("textMsg"));
+		game.Start("MainMenu");
+		Assert.True(LevelManager.Instance.isAdFree());
 	}
 
 	[Fact]
