@@ -1120,9 +1120,10 @@ public class LevelManager : MonoBehaviour {
 		int allP = globalPlayTime + playTime;
 
 		// playTime holds the seconds of this session not yet folded into globalPlayTime. The sum
-		// is shown as hours and two-digit minutes, for example 3725 s becomes "1h 02m".
+		// is shown as whole hours and two-digit minutes, for example 3725 s becomes "1h 02m" and
+		// 90000 s becomes "25h 00m".
 		int minutes = (int)(allP / 60 % 60);
-		int hours = (int)(allP / 3600 % 24);
+		int hours = (int)(allP / 3600);
 		string inString = hours.ToString() + "h " + minutes.ToString("00") + "m";
 		return inString;
 	}

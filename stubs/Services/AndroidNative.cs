@@ -73,6 +73,8 @@ public class GPScore
 
 public class GPLeaderBoard
 {
+	/// <summary>A test's own call: a board the service holds before the game asks for it.</summary>
+	public GPLeaderBoard(string id, string name) { Id = id; Name = name; }
 	public string Id { get; internal set; }
 	public string Name { get; internal set; }
 	internal GPScore score;
@@ -81,6 +83,8 @@ public class GPLeaderBoard
 
 public class GPAchievement
 {
+	/// <summary>A test's own call: an achievement the service holds before the game asks for it.</summary>
+	public GPAchievement(string id, string name) { Id = id; Name = name; }
 	public string Id { get; internal set; }
 	public string Name { get; internal set; }
 	public GPAchievementState State { get; internal set; } = GPAchievementState.STATE_REVEALED;
@@ -159,7 +163,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	{
 		if (!Connected) return;
 		var board = GetLeaderBoardByName(leaderboardId);
-		if (board == null) LeaderBoards.Add(board = new GPLeaderBoard { Id = leaderboardId, Name = leaderboardId });
+		if (board == null) LeaderBoards.Add(board = new GPLeaderBoard(leaderboardId, leaderboardId));
 		board.score = new GPScore { LongScore = score };
 		EventLog.Report("google play: score " + score + " to " + leaderboardId);
 		ActionScoreSubmited(new GP_LeaderboardResult(board));
@@ -169,7 +173,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	{
 		if (!Connected) return;
 		var a = Achievements.FirstOrDefault(x => x.Id == achievementId);
-		if (a == null) Achievements.Add(a = new GPAchievement { Id = achievementId, Name = achievementId });
+		if (a == null) Achievements.Add(a = new GPAchievement(achievementId, achievementId));
 		a.State = GPAchievementState.STATE_UNLOCKED;
 		EventLog.Report("google play: achievement " + achievementId + " unlocked");
 		ActionAchievementUpdated(new GP_AchievementResult(true));
