@@ -76,6 +76,11 @@ public class ChooseLevelsTests
 		Assert.True(AchievManager.Instance.getAchievmentsList().Any(a => a.CategoryID == 4 && a.Counter > 0));
 		Assert.Equal("A", game.Shown("LevelText"));
 		Assert.Null(TestGame.Active("SkipLevelButton"));
+		Assert.Equal(1, LevelManager.Instance.getAttemptsCounterForLevel(201));
+		game.Do("wait 4.1", "click TipPanel");
+		game.PassLevel();
+		Assert.Null(TestGame.Active("NextLevelButton"));
+		Assert.True(SaveManager.Instance.loadLevelsStatuses()[200].IsPassed);
 
 		game.Start("MainMenu");
 		Assert.True(LevelManager.Instance.isHiddenAvailable(1));

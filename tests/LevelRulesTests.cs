@@ -12,7 +12,11 @@ public class LevelRulesTests
 		Assert.Equal("10", game.Shown("RemainTime"));
 		game.Do("wait 4.5");
 		Assert.Equal("6", game.Shown("RemainTime"));
-		game.Do("wait 7");
+		var timer = System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.OfType<AudioSource>(Engine.Components(MusicController.Instance.gameObject)), 5);
+		Assert.Equal("timerNormalClip", timer.clip.name);
+		game.Do("wait 1.1");
+		Assert.Equal("timerFastClip", timer.clip.name);
+		game.Do("wait 6");
 		Assert.Equal("TIME'S UP", game.Shown("FailReason"));
 		Assert.Equal("REWIND TIME", game.Shown("UndoInfoText"));
 		Assert.Null(TestGame.Active("UndoButton"));

@@ -103,6 +103,22 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheMenuOpensEachScreenByName()
+	{
+		using var game = new TestGame();
+		LevelManager.Instance.showedHelpWindow = true;
+		foreach (var (call, scene) in new[] { ("openChooseLevelWindow", "ChooseLevels"), ("openHowToPlayScene", "HowToPlayNew"),
+			("openChooseColorsWindow", "CustomColors2"), ("openStatsWindow", "Stats"), ("openLeaderBoardWindow", "LeaderBoard") })
+		{
+			game.Do("load MainMenu", "call MenuManager." + call);
+			Assert.Equal(scene, Application.loadedLevelName);
+		}
+		game.Do("load MainMenu", "call ShieldInfo.setShieldType");
+		Assert.Equal("Achievments", Application.loadedLevelName);
+		Assert.Equal(1, MenuManager.Instance.actShieldID);
+	}
+
+	[Fact]
 	public void TheGetUndoWindowShowsPricesAndHidesRemoveAdsForAnAdFreePlayer()
 	{
 		using var game = new TestGame();

@@ -118,4 +118,42 @@ public class PlayTests
 		float turned = (before - pack.eulerAngles.z + 360) % 360;
 		Assert.InRange(turned, 85f, 95f);
 	}
+
+	[Fact]
+	public void AMissShakesAndBlinksAndAHitVibratesWhileVibrationIsOn()
+	{
+		using var game = LevelOne();
+		var background = Camera.main.backgroundColor;
+		TestGame.AimAt(Target("Circle"));
+		PlayManager.Instance.makeShot();
+		Assert.Contains("vibrate 100 ms", game.Do("wait 0"));
+		LevelManager.Instance.toggleVibraState();
+		TestGame.AimAt(Target("Square"));
+		PlayManager.Instance.makeShot();
+		Assert.DoesNotContain("vibrate", game.Do("wait 0"));
+
+		TestGame.AimAt(new Vector3(3.5f, -3.5f));
+		PlayManager.Instance.makeShot();
+		Assert.Contains("camera shake", game.Do("wait 0.13"));
+		Assert.NotEqual(background, Camera.main.backgroundColor);
+		game.Do("wait 1");
+		Assert.Equal(background, Camera.main.backgroundColor);
+	}
+
+	[Fact]
+	public void ThePauseTipShowsOncePerPlayerOnceTheGameRuns()
+	{
+		using var game = new TestGame();
+		game.PlayLevel(2);
+		Assert.Null(TestGame.Active("PauseTip"));
+		game.Miss();
+		game.Do("click RetryLevelButton");
+		Assert.NotNull(TestGame.Active("PauseTip"));
+		game.Do("wait 7.5");
+		Assert.Null(TestGame.Active("PauseTip"));
+		Assert.True(LevelManager.Instance.showedPauseTip);
+		game.Miss();
+		game.Do("click RetryLevelButton");
+		Assert.Null(TestGame.Active("PauseTip"));
+	}
 }

@@ -273,7 +273,7 @@ namespace UnityEngine
 	/// </summary>
 	public class WWW
 	{
-		readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		readonly HttpClient client = new HttpClient(new HttpClientHandler { Proxy = HttpClient.DefaultProxy }) { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<string> task;
 
 		public WWW(string url)
