@@ -215,8 +215,6 @@ namespace UnityEngine
 			pixels = (Color[])colors.Clone();
 		}
 
-		public Color GetPixel(int x, int y) => pixels[y * width + x];
-		public void SetPixel(int x, int y, Color c) => pixels[y * width + x] = c;
 
 		/// <summary>Nothing is drawn here, so the screen it reads is blank (black).</summary>
 		public void ReadPixels(Rect source, int destX, int destY)
