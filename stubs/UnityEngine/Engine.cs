@@ -151,11 +151,12 @@ namespace UnityEngine
 		internal static void ComponentAdded(Component c)
 		{
 			FillPlaceholders(c);
-			if (c is MonoBehaviour b)
+			// A prefab's scripts do not run; its clones' do.
+			if (c is MonoBehaviour b && !c.gameObject.asset)
 			{
 				behaviours.Add(b);
 				if (building) pendingAwake.Add(b);
-				else if (b.gameObject.activeInHierarchy && !b.gameObject.asset) CallAwake(b);
+				else if (b.gameObject.activeInHierarchy) CallAwake(b);
 			}
 		}
 
