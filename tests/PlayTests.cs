@@ -156,4 +156,17 @@ public class PlayTests
 		game.Do("click RetryLevelButton");
 		Assert.Null(TestGame.Active("PauseTip"));
 	}
+
+	[Fact]
+	public void ATurningShapeTurnsOnlyWhileTheGameRuns()
+	{
+		using var game = new TestGame();
+		game.Do("load Level001");
+		Assert.Null(TestGame.Active("Phantom"));
+		var triangle = TestGame.Active("Triangle").transform;
+		game.Do("wait 1");
+		Assert.Equal(0, triangle.eulerAngles.z, 3);
+		game.Do("wait 3.1", "click TipPanel", "wait 1");
+		Assert.Equal(10, triangle.eulerAngles.z, 0);
+	}
 }
