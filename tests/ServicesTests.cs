@@ -20,9 +20,8 @@ public class ServicesTests
 		Assert.Equal(20, Named("BEGINNER").Counter);
 
 		for (int level = 4; level <= 5; level++) LevelManager.Instance.setPassedForLevel(level);
-		string events = "";
 		int completed = 0;
-		events = Capture(game, () => completed = Achievs.actualizeAchievments(false));
+		string events = Capture(game, () => completed = Achievs.actualizeAchievments(false));
 		Assert.Equal(1, completed);
 		Assert.True(Named("NOVICE").Completed && Named("NOVICE").FreshCompleted);
 		Assert.Contains("google play: achievement achievement_novice unlocked", events);

@@ -51,7 +51,6 @@ namespace UnityEngine
 				go.destroyed = true;
 				foreach (var c in go.components) c.destroyed = true;
 			}
-			foreach (var b in behaviours) b.destroyed = true;
 			all.Clear();
 			behaviours.Clear();
 			pendingAwake.Clear();
