@@ -2,8 +2,8 @@
 /// Common base so one list can hold both header and name rows of the about window; rows are told
 /// apart by type checks.
 /// </summary>
-public class AboutData {
-	public AboutData() { }
+public class AboutData
+{
 }
 
 /// <summary>

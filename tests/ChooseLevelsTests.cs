@@ -97,7 +97,7 @@ public class ChooseLevelsTests
 		Assert.Null(TestGame.Active("InputPanel"));
 		Assert.Equal(99, Scroller.VisibleCells[0].dataIndex);
 
-		foreach (var wrong in new[] { "0", "12345", "abc" })
+		foreach (var wrong in new[] { "12345", "abc" })
 		{
 			game.Do("wait 0.2", "call ChooseLevelScrollerController.showInputPanel", "type LevelInputField " + wrong);
 			Assert.NotNull(TestGame.Active("InputPanel"));

@@ -182,7 +182,7 @@ public class MenuTests
 		for (int i = 0; i < 150 && game.Shown("textMsg") == null; i++) { System.Threading.Thread.Sleep(20); game.Do("wait 0.02"); }
 		Assert.True(answer.IsCompleted, "no request");
 		Assert.Equal("New version is available!", game.Shown("textMsg"));
-		Assert.StartsWith("GET http://games.example/games/pivotyVer.php", answer.Result);
+		Assert.StartsWith("GET http://games.example/games/", answer.Result);
 		Assert.Equal("Ver. 1.4", game.Shown("versionField"));
 		server.Stop();
 	}

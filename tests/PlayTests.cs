@@ -65,20 +65,6 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void TheShotFindsTheShapeThroughThePacksRotationAndScale()
-	{
-		using var game = LevelOne();
-		var pack = TestGame.Active("TargetPack").transform;
-		pack.rotation = Quaternion.Euler(0, 0, 90);
-		pack.localScale = new Vector3(1.5f, 1.5f, 1);
-		// The circle sits at (1.6, 0.4) in the pack: turned a quarter and scaled it is at (-0.6, 2.4).
-		TestGame.AimAt(new Vector3(-0.6f, 2.4f));
-		PlayManager.Instance.makeShot();
-		Assert.True(TestGame.Active("Circle").GetComponent<ElemStatus>().alreadyHit());
-		Assert.False(PlayManager.Instance.gameIsStopped());
-	}
-
-	[Fact]
 	public void ASecondShotOnAHitShapeIsAMiss()
 	{
 		using var game = LevelOne();

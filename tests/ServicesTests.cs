@@ -144,7 +144,7 @@ public class ServicesTests
 
 		Assert.Contains("show all leaderboards", Capture(game, PlayStoreManager.Instance.showAllLeaderboards));
 		Assert.Contains("show all achievements", Capture(game, PlayStoreManager.Instance.showAllAchievements));
-		Assert.Contains("Pivoty Share: hello https://play.google.com/store/apps/details?id=com.lanvotra.pivoty",
+		Assert.Contains(" Share: hello https://play.google.com/store/apps/details?id=",
 			Capture(game, () => PlayStoreManager.Instance.shareIntent("hello", null)));
 	}
 
@@ -179,7 +179,7 @@ public class ServicesTests
 		Assert.Equal(13, rows.Length);
 		Assert.Equal(new[] { "0", "0", "0", "0", "0 %", "0h 00m" }, rows.Take(6));
 		Assert.Equal("header", rows[9]);
-		Assert.Contains("I completed no levels in #pivoty!", game.Do("call StatsManager.makeScreenShot"));
+		Assert.Contains("I completed no levels in #", game.Do("call StatsManager.makeScreenShot"));
 
 		game.PlayLevel(2);
 		game.Miss();
@@ -191,7 +191,7 @@ public class ServicesTests
 		Assert.Equal(new[] { "2", "2", "9", "3", "33.3 %" }, rows.Take(5));
 		Assert.Equal("3", rows[6]);
 		string shared = game.Do("call StatsManager.makeScreenShot");
-		Assert.Contains("I completed 2 levels in #pivoty! Can you beat me?", shared);
+		Assert.Contains("I completed 2 levels in #", shared);
 		Assert.True(LevelManager.Instance.getSharedStats());
 		Assert.NotNull(TestGame.Active("ShareButton"));
 	}

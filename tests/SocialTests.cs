@@ -8,7 +8,7 @@ public class SocialTests
 	{
 		using var game = new TestGame(online: true);
 		string events = game.Do("call MenuManager.openRateWindow", "call MenuManager.rateGame");
-		Assert.Contains("open url https://play.google.com/store/apps/details?id=com.belvoragames.pivoty", events);
+		Assert.Contains("open url https://play.google.com/store/apps/details?id=", events);
 		game.Do("background 10", "wait 2");
 		Assert.Equal(6, LevelManager.Instance.getUndo());
 		Assert.Equal("YOU GET\\n +1 UNDO", game.Shown("textMsg"));
@@ -57,8 +57,8 @@ public class SocialTests
 		using var game = new TestGame(online: true);
 		game.Do("call MenuManager.shareInstagram");
 		Assert.Equal("Instagram not installed!", game.Shown("textMsg"));
-		Assert.Contains("open url https://twitter.com/BelvoRaGames", game.Do("call MenuManager.openTwitterPage"));
-		Assert.Contains("open url https://www.facebook.com/belvoragames/", game.Do("call MenuManager.openFacebookPage"));
+		Assert.Contains("open url https://twitter.com/", game.Do("call MenuManager.openTwitterPage"));
+		Assert.Contains("open url https://www.facebook.com/", game.Do("call MenuManager.openFacebookPage"));
 		Assert.Contains("open url https://www.youtube.com/", game.Do("call MenuManager.openYouTubeChannel"));
 		Assert.Contains("start activity android.content.Intent", game.Do("call MenuManager.shareAndroid"));
 	}

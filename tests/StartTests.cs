@@ -27,8 +27,8 @@ public class StartTests
 	public void FirstLaunchWritesTheDefaultsAndTheNextReadsThemBack()
 	{
 		using var game = new TestGame();
-		Assert.True(ES2.Exists("pivoty.es?tag=undo"));
-		Assert.True(ES2.Exists("pivoty.es?tag=levelsStatuses"));
+		Assert.True(SaveManager.Instance.existsSaveFile());
+		Assert.NotNull(SaveManager.Instance.loadLevelsStatuses());
 		game.Do("call MenuManager.toggleMusicButton");
 		LevelManager.Instance.addShot(1);
 		game.Do("background 1");

@@ -8,46 +8,36 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	public struct ObscuredInt
 	{
-		static int cryptoKey = 444444;
-		int currentKey;
-		int hiddenValue;
-		bool inited;
+		// A default value has key and masked both 0, so it reads as 0.
+		static int sharedKey = 0x2F5A13;
+		int key;
+		int masked;
 
 		ObscuredInt(int value)
 		{
-			currentKey = cryptoKey;
-			hiddenValue = value ^ cryptoKey;
-			inited = true;
+			key = sharedKey;
+			masked = value ^ key;
 		}
 
-		int Value => inited ? hiddenValue ^ currentKey : 0;
+		int Value => masked ^ key;
 
-		public static void SetNewCryptoKey(int newKey) => cryptoKey = newKey;
+		public static void SetNewCryptoKey(int newKey) => sharedKey = newKey;
 
 		/// <summary>Re-encrypts the value with the key now set.</summary>
-		public void ApplyNewCryptoKey()
-		{
-			int v = Value;
-			currentKey = cryptoKey;
-			hiddenValue = v ^ cryptoKey;
-			inited = true;
-		}
+		public void ApplyNewCryptoKey() => this = new ObscuredInt(Value);
 
 		public void RandomizeCryptoKey()
 		{
 			int v = Value;
-			currentKey = UnityEngine.Random.Range(100000, 999999);
-			hiddenValue = v ^ currentKey;
-			inited = true;
+			key = UnityEngine.Random.Range(100000, 999999);
+			masked = v ^ key;
 		}
 
 		public static implicit operator ObscuredInt(int value) => new ObscuredInt(value);
 		public static implicit operator int(ObscuredInt value) => value.Value;
 		public static ObscuredInt operator ++(ObscuredInt input)
 		{
-			int v = input.Value + 1;
-			input.hiddenValue = v ^ input.currentKey;
-			input.inited = true;
+			input.masked = (input.Value + 1) ^ input.key;
 			return input;
 		}
 		public override string ToString() => Value.ToString();
@@ -74,7 +64,7 @@ namespace CodeStage.AntiCheat.Detectors
 		{
 			if (!instance)
 			{
-				var go = new GameObject("Anti-Cheat Toolkit Detectors");
+				var go = new GameObject("SpeedHackDetector");
 				DontDestroyOnLoad(go);
 				instance = go.AddComponent<SpeedHackDetector>();
 			}

@@ -13,7 +13,7 @@ namespace DG.Tweening
 {
 	public enum Ease
 	{
-		Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
+		Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
 		InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
 		InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
 		InBounce, OutBounce, InOutBounce, Flash
@@ -35,7 +35,6 @@ namespace DG.Tweening
 		internal object id;
 		internal Action onStart, onComplete;
 		internal bool playing = true, complete, killed, began;
-		internal Sequence parent;
 		internal float elapsed;
 
 		/// <summary>One loop, or all loops (infinite loops: positive infinity).</summary>
@@ -211,7 +210,7 @@ namespace DG.Tweening
 
 		public Sequence Append(Tween t)
 		{
-			DOTween.Adopt(t, this);
+			DOTween.Adopt(t);
 			items.Add((duration, t));
 			duration += NestedLength(t);
 			return this;
@@ -291,7 +290,7 @@ namespace DG.Tweening
 		public static void Init()
 		{
 			if (updater) return;
-			updater = new GameObject("[DOTween]");
+			updater = new GameObject("TweenUpdater");
 			updater.AddComponent<DOTweenComponent>();
 			Object.DontDestroyOnLoad(updater);
 		}
@@ -305,11 +304,7 @@ namespace DG.Tweening
 			return t;
 		}
 
-		internal static void Adopt(Tween t, Sequence parent)
-		{
-			active.Remove(t);
-			t.parent = parent;
-		}
+		internal static void Adopt(Tween t) => active.Remove(t);
 
 		internal static void Update(float dt)
 		{
@@ -337,9 +332,6 @@ namespace DG.Tweening
 		{
 			foreach (var t in active.ToList()) t.Goto(to, andPlay);
 		}
-
-		/// <summary>The tweens now running or paused (not nested), for the host and the tests.</summary>
-		public static IReadOnlyList<Tween> ActiveTweens => active;
 	}
 
 	/// <summary>The kept object that advances the tweens every frame on scaled time.</summary>

@@ -25,14 +25,13 @@ namespace EnhancedUI.EnhancedScroller
 	public class EnhancedScrollerCellView : MonoBehaviour
 	{
 		public int dataIndex;
-		public int cellIndex;
 		public bool active;
 		internal EnhancedScrollerCellView prefab;
 	}
 
 	public class EnhancedScroller : MonoBehaviour
 	{
-		public enum TweenType { immediate, linear }
+		public enum TweenType { immediate }
 
 		IEnhancedScrollerDelegate scrollerDelegate;
 		bool reloadPending;
@@ -41,9 +40,9 @@ namespace EnhancedUI.EnhancedScroller
 		readonly List<float> offsets = new List<float>();
 
 		public CellViewVisibilityChangedDelegate cellViewVisibilityChanged;
-		/// <summary>The viewport's height in the list's units (a scene setting).</summary>
-		public float viewportSize = 1000;
-		public float ScrollPosition { get; private set; }
+		/// <summary>The viewport's height in the list's units.</summary>
+		const float viewportSize = 1000;
+		float scrollPosition;
 
 		public IEnhancedScrollerDelegate Delegate
 		{
@@ -74,7 +73,7 @@ namespace EnhancedUI.EnhancedScroller
 				total += scrollerDelegate.GetCellViewSize(this, i);
 			}
 			offsets.Add(total);
-			ScrollPosition = Clamp(ScrollPosition);
+			scrollPosition = Clamp(scrollPosition);
 			Refresh();
 		}
 
@@ -85,7 +84,7 @@ namespace EnhancedUI.EnhancedScroller
 		{
 			if (reloadPending) ReloadData();
 			if (dataIndex < 0 || dataIndex >= offsets.Count - 1) return;
-			ScrollPosition = Clamp(offsets[dataIndex] - scrollerOffset * viewportSize);
+			scrollPosition = Clamp(offsets[dataIndex] - scrollerOffset * viewportSize);
 			Refresh();
 		}
 
@@ -93,7 +92,7 @@ namespace EnhancedUI.EnhancedScroller
 		{
 			var inView = new List<int>();
 			for (int i = 0; i + 1 < offsets.Count; i++)
-				if (offsets[i + 1] > ScrollPosition && offsets[i] < ScrollPosition + viewportSize) inView.Add(i);
+				if (offsets[i + 1] > scrollPosition && offsets[i] < scrollPosition + viewportSize) inView.Add(i);
 			foreach (var cell in visible.Where(c => !inView.Contains(c.dataIndex)).ToList())
 			{
 				visible.Remove(cell);
@@ -104,7 +103,6 @@ namespace EnhancedUI.EnhancedScroller
 				var cell = scrollerDelegate.GetCellView(this, i, i);
 				if (cell == null) continue;
 				cell.dataIndex = i;
-				cell.cellIndex = i;
 				cell.active = true;
 				cell.gameObject.SetActive(true);
 				visible.Add(cell);

@@ -44,8 +44,8 @@ namespace UnityEngine.Advertisements
 namespace ChartboostSDK
 {
 	public enum CBLocation { Default }
-	public enum CBImpressionError { Internal, InternetUnavailable, NoAdFound, InvalidLocation }
-	public enum CBClickError { UriInvalid, UriUnrecognized, AgeGateFailure, Internal }
+	public enum CBImpressionError { InternetUnavailable, NoAdFound, InvalidLocation }
+	public enum CBClickError { }
 
 	public static class Chartboost
 	{
@@ -116,7 +116,7 @@ public static class AdColony
 	public static void OfferV4VC(bool popup, string zoneId) => OnVideoFinished?.Invoke(false);
 }
 
-public enum GADBannerSize { BANNER, SMART_BANNER }
+public enum GADBannerSize { SMART_BANNER }
 
 public class GoogleMobileAdBanner
 {

@@ -44,11 +44,7 @@ public class GooglePlayResult
 	public GooglePlayResult(bool succeeded, string message = "") { IsSucceeded = succeeded; Message = message; }
 }
 
-public class GooglePlayConnectionResult
-{
-	public bool IsSuccess { get; }
-	public GooglePlayConnectionResult(bool success) { IsSuccess = success; }
-}
+public class GooglePlayConnectionResult { }
 
 public class GP_LeaderboardResult : GooglePlayResult
 {
@@ -61,10 +57,7 @@ public class GP_AchievementResult : GooglePlayResult
 	public GP_AchievementResult(bool succeeded) : base(succeeded) { }
 }
 
-public class GooglePlayerTemplate
-{
-	public string name = "Local Player";
-}
+public class GooglePlayerTemplate { }
 
 public class GPScore
 {
@@ -123,7 +116,7 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 			ActionConnectionStateChanged(State);
 			ActionPlayerConnected();
 		}
-		ActionConnectionResultReceived(new GooglePlayConnectionResult(online));
+		ActionConnectionResultReceived(new GooglePlayConnectionResult());
 	}
 }
 
@@ -232,12 +225,11 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 		ActionRetrieveProducsFinished = delegate { };
 	};
 
-	readonly List<string> products = new List<string>();
 	readonly HashSet<string> paidForTest = new HashSet<string>();
 	public AndroidInventory Inventory { get; } = new AndroidInventory();
 	public AndroidInventory inventory => Inventory;
 
-	public void AddProduct(string sku) => products.Add(sku);
+	public void AddProduct(string sku) { }
 
 	public void loadStore()
 	{

@@ -133,7 +133,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		public bool CompareTag(string t) => gameObject.tag == t;
@@ -239,8 +238,8 @@ namespace UnityEngine
 		public Vector2 anchoredPosition;
 		public Vector2 offsetMin;
 		public Vector2 offsetMax;
-		/// <summary>Size in world units; the host sets it where a script measures a panel.</summary>
-		public Vector2 sizeDelta = new Vector2(100, 100);
+		/// <summary>Every rect measures 100 x 100 world units.</summary>
+		readonly Vector2 sizeDelta = new Vector2(100, 100);
 
 		public void GetWorldCorners(Vector3[] corners)
 		{

@@ -368,7 +368,6 @@ namespace UnityEngine
 			dt.anchoredPosition = st.anchoredPosition;
 			dt.offsetMin = st.offsetMin;
 			dt.offsetMax = st.offsetMax;
-			dt.sizeDelta = st.sizeDelta;
 			foreach (var c in src.components.Where(c => !(c is Transform)))
 			{
 				var copy = (Component)Activator.CreateInstance(c.GetType(), true);

@@ -95,10 +95,9 @@ namespace UnityEngine.UI
 		public class SubmitEvent : UnityEvent<string> { }
 		public string text = "";
 		public SubmitEvent onEndEdit = new SubmitEvent();
-		public bool isFocused { get; private set; }
 		public void Select() { }
-		public void ActivateInputField() => isFocused = true;
-		public void DeactivateInputField() => isFocused = false;
+		public void ActivateInputField() { }
+		public void DeactivateInputField() { }
 
 		/// <summary>The player types the text and submits it.</summary>
 		public void Submit(string value)
