@@ -109,8 +109,11 @@ public class IAPManager : MonoBehaviour {
                 return;
             }
 
+            AnalyticsManager.sendPurchasePack(undos);
             if (afterBuyFuncIntParam != null)
                 afterBuyFuncIntParam(undos);
+            else
+                LevelManager.Instance.changeUndoQuantity(undos);
         }
 
     }

@@ -172,6 +172,7 @@ public class UIManager : MonoBehaviour {
 
 	public void watchedRewardedVideo () {
 		LevelManager.Instance.setNewWatchedAd();
+		AnalyticsManager.sendRewardVideo();
 		addUndo(getUndoReward());
 	}
 

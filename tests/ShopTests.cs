@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using GameAnalyticsSDK;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -33,6 +34,7 @@ public class ShopTests
 		Assert.Equal("YOU GET\\n +25 UNDO", game.Shown("textMsg"));
 		Assert.Equal("30", game.Shown("UndoQuantityText"));
 		Assert.Empty(Store.Inventory.Purchases);
+		Assert.Contains("resource Source Undo 25 Purchase Pack25", GameAnalytics.Events);
 
 		Store.PayForTest("undopack_5");
 		game.Do("call UIManager.buyUndoPack 5");
@@ -98,10 +100,13 @@ public class ShopTests
 		Assert.False(LevelManager.Instance.isLevelAvailable(7));
 		Assert.Equal("6", game.Shown("ActLevelText"));
 		Assert.Contains("billing: consume undopack_10", events);
+		Assert.Equal(15, LevelManager.Instance.getUndo());
+		Assert.Contains("resource Source Undo 10 Purchase Pack10", GameAnalytics.Events);
 
 		Store.OwnForTest("unlock_all");
 		game.Do("call MenuManager.restorePurchases");
 		Assert.True(LevelManager.Instance.isAllLevelsUnlocked());
+		Assert.Equal(15, LevelManager.Instance.getUndo());
 	}
 
 	[Fact]
@@ -134,6 +139,7 @@ public class ShopTests
 		Assert.Equal(7, LevelManager.Instance.getUndo());
 		Assert.Equal(1, LevelManager.Instance.getWatchedAds());
 		Assert.Equal("YOU GET\\n +2 UNDO", game.Shown("textMsg"));
+		Assert.Contains("resource Source Undo 2 Reward VideoAd", GameAnalytics.Events);
 		Assert.True(music.isPlaying);
 	}
 
