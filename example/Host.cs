@@ -13,6 +13,8 @@ public class HostOptions
 	public bool Online;
 	public int? Seed;
 	public string FirstScene = "Intro";
+	/// <summary>Seconds added to the game's clock every frame, as a speed-hack tool does on a device.</summary>
+	public float ClockSkew;
 }
 
 /// <summary>
@@ -34,6 +36,7 @@ public class Host
 	public void Start()
 	{
 		Engine.Reset();
+		Engine.GameClockSkew = options.ClockSkew;
 		Directory.CreateDirectory(options.SaveFolder);
 		Application.persistentDataPath = options.SaveFolder;
 		Application.internetReachability = options.Online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;

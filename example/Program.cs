@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 
 /// <summary>
@@ -18,8 +19,9 @@ public static class Program
 				case "--online": options.Online = true; break;
 				case "--seed": options.Seed = int.Parse(args[++i]); break;
 				case "--scene": options.FirstScene = args[++i]; break;
+				case "--clock-skew": options.ClockSkew = float.Parse(args[++i], CultureInfo.InvariantCulture); break;
 				default:
-					Console.Error.WriteLine("usage: Host [--save DIR] [--online] [--seed N] [--scene NAME] < commands");
+					Console.Error.WriteLine("usage: Host [--save DIR] [--online] [--seed N] [--scene NAME] [--clock-skew S] < commands");
 					return 2;
 			}
 		}

@@ -145,13 +145,6 @@ public class ChooseLevelsTests
 	public void TheOnDemandListFillsCellsInViewAndClearsThemWhenTheyLeave()
 	{
 		using var game = new TestGame();
-		Engine.SceneBuilder = name =>
-		{
-			if (name != "ChooseLevelsOnDemand") return Scenes.Build(name);
-			Scenes.Build("Intro");
-			Scenes.ChooseLevelsOnDemand();
-			return true;
-		};
 		game.Do("load ChooseLevelsOnDemand");
 		var first = (LevelsOnDemandView)Scroller.VisibleCells[0];
 		Assert.Equal("1", first.levelNumTextUp.text);

@@ -148,10 +148,9 @@ public class LevelRulesTests
 	[Fact]
 	public void ASpeedHackShowsTheCheatMessageAndGoesBackToTheMenu()
 	{
-		using var game = new TestGame();
-		game.PlayLevel(2);
 		// The game's clock runs more than twice as fast as the device's.
-		Engine.GameClockSkew = 0.04f;
+		using var game = new TestGame(clockSkew: 0.04f);
+		game.Do("load DevMode002");
 		for (int i = 0; i < 60 && game.Shown("textMsg") == null; i++) game.Do("wait 0.1");
 		Assert.Equal("You are trying to cheat!", game.Shown("textMsg"));
 		Assert.Equal("Level002", Application.loadedLevelName);

@@ -49,6 +49,7 @@ public class PlayTests
 	public void TheBackKeyPausesTimeAndTheMenuButtonLeaves()
 	{
 		using var game = LevelOne();
+		Assert.Null(TestGame.Active("ResumeButton"));
 		game.Do("wait 0.5", "back");
 		Assert.Equal(0, Time.timeScale);
 		Assert.NotNull(TestGame.Active("PauseWindow(Clone)"));

@@ -14,15 +14,17 @@ public sealed class TestGame : IDisposable
 {
 	public readonly string SaveFolder;
 	readonly bool online;
+	readonly float clockSkew;
 	StringWriter output;
 	Host host;
 
-	public TestGame(string scene = "MainMenu", bool online = false, string saveFolder = null, int proxyPort = 9)
+	public TestGame(string scene = "MainMenu", bool online = false, string saveFolder = null, int proxyPort = 9, float clockSkew = 0)
 	{
 		// No request leaves this machine: the web stand-in goes through a proxy here (a closed port
 		// unless a test serves one).
 		System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + proxyPort);
 		this.online = online;
+		this.clockSkew = clockSkew;
 		SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Start(scene);
 	}
@@ -31,7 +33,7 @@ public sealed class TestGame : IDisposable
 	public void Start(string scene)
 	{
 		output = new StringWriter();
-		host = new Host(new HostOptions { SaveFolder = SaveFolder, Online = online, Seed = 7, FirstScene = scene }, output);
+		host = new Host(new HostOptions { SaveFolder = SaveFolder, Online = online, Seed = 7, FirstScene = scene, ClockSkew = clockSkew }, output);
 		host.Start();
 		CheckErrors();
 	}

@@ -16,7 +16,7 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		/// <summary>Set only by a test: a video is ready and ends with this result.</summary>
-		public static ShowResult? VideoResultForTest;
+		internal static ShowResult? VideoResultForTest;
 
 		static Advertisement() => Engine.ResetHooks += () => { VideoResultForTest = null; isInitialized = false; };
 

@@ -273,9 +273,9 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 	public void consume(string sku) => Consume(sku);
 
 	/// <summary>A test's own call: the next purchase of this product is paid.</summary>
-	public void PayForTest(string sku) => paidForTest.Add(sku);
+	internal void PayForTest(string sku) => paidForTest.Add(sku);
 	/// <summary>A test's own call: the player already owns this product.</summary>
-	public void OwnForTest(string sku) => Inventory.owned.Add(new GooglePurchaseTemplate { SKU = sku });
+	internal void OwnForTest(string sku) => Inventory.owned.Add(new GooglePurchaseTemplate { SKU = sku });
 }
 
 // Sharing

@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 		public static int Frame { get; private set; }
 		public static int SceneLoads { get; private set; }
-		/// <summary>Added to every clock per frame on top of FrameTime; a test may skew the game's clock.</summary>
+		/// <summary>Added to the game's clocks per frame on top of FrameTime (the host's --clock-skew).</summary>
 		public static float GameClockSkew;
 		/// <summary>The device's own clock, which the host advances with the frames and in the background.</summary>
 		public static double DeviceClock { get; private set; }

@@ -81,13 +81,18 @@ namespace UnityEngine
 
 	public static class Resources
 	{
+		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+		/// <summary>The host registers a prefab that a scene's scripts load by this path.</summary>
+		public static void Register(string path, GameObject prefab) => prefabs[path] = prefab;
+
 		public static Object Load(string path) => Load<GameObject>(path);
 
-		/// <summary>No art or prefabs are here: a blank one named after the path.</summary>
+		/// <summary>A prefab the host registered, else (no art is here) a blank one named after the path.</summary>
 		public static T Load<T>(string path) where T : Object
 		{
 			if (typeof(T) == typeof(GameObject) || typeof(T) == typeof(Object))
-				return (T)(Object)Engine.AsAsset(() => Engine.Placeholder(path));
+				return (T)(Object)(prefabs.TryGetValue(path, out var prefab) && prefab ? prefab : Engine.AsAsset(() => Engine.Placeholder(path)));
 			var o = (T)Activator.CreateInstance(typeof(T));
 			o.name = path;
 			return o;
