@@ -179,7 +179,7 @@ public class MenuTests
 			return request;
 		});
 		using var game = new TestGame(online: true, proxyPort: ((IPEndPoint)server.LocalEndpoint).Port);
-		for (int i = 0; i < 150 && game.Shown("textMsg") == null; i++) { System.Threading.Thread.Sleep(20); game.Do("wait 0.02"); }
+		game.Do("wait 1");
 		Assert.True(answer.IsCompleted, "no request");
 		Assert.Equal("New version is available!", game.Shown("textMsg"));
 		Assert.StartsWith("GET http://games.example/games/", answer.Result);

@@ -284,7 +284,8 @@ namespace UnityEngine
 			task = client.GetStringAsync(url);
 		}
 
-		public bool isDone => task.IsCompleted;
+		/// <summary>While the request is in flight, each poll waits up to one frame's time for it.</summary>
+		public bool isDone => task.IsCompleted || ((IAsyncResult)task).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(Engine.FrameTime));
 		public string error => task.IsFaulted ? task.Exception.InnerException.Message : task.IsCanceled ? "timeout" : null;
 		public string text => task.IsCompletedSuccessfully ? task.Result : "";
 	}
