@@ -194,6 +194,8 @@ public class Host
 		{
 			foreach (var text in Engine.Components(go).OfType<Text>())
 				output.WriteLine($"{go.name}: {text.text.Replace("\n", "\\n")}");
+			foreach (var bar in Engine.Components(go).OfType<EnergyBar>())
+				output.WriteLine($"{go.name}: bar {bar.valueCurrent}");
 			foreach (var image in Engine.Components(go).OfType<Image>().Where(i => i.sprite != null))
 				output.WriteLine($"{go.name}: [{image.sprite.name}]");
 		}

@@ -24,13 +24,13 @@ public class MenuTests
 		Assert.NotNull(TestGame.Active("TimeImage"));
 		Assert.Null(TestGame.Active("RankImage"));
 		Assert.NotNull(TestGame.Active("SkipLevelButton"));
-		Assert.Equal(13, TestGame.Active("LevelProgressBar").GetComponent<EnergyBar>().valueCurrent);
+		Assert.Equal("bar 13", game.Shown("LevelProgressBar"));
 		int fresh = AchievManager.Instance.countFreshCompletedByCategory(1);
 		Assert.True(fresh > 0);
 		Assert.Equal(fresh.ToString(), game.Shown("FreshCounter1"));
 		Assert.Null(TestGame.Active("FreshPanel2"));
-		var shields = Engine.SceneObjects.Where(g => g.name.StartsWith("shieldsBar")).Select(g => g.GetComponent<EnergyBar>().valueCurrent);
-		Assert.Equal(Enumerable.Range(1, 7).Select(AchievManager.Instance.getShieldLevelByCategory), shields);
+		foreach (int category in Enumerable.Range(1, 7))
+			Assert.Equal("bar " + AchievManager.Instance.getShieldLevelByCategory(category), game.Shown("Shield" + category));
 		Assert.NotNull(TestGame.Active("socialSharePanel"));
 
 		game.Do("call MenuManager.runSelectedLevel");
@@ -113,9 +113,9 @@ public class MenuTests
 			game.Do("load MainMenu", "call MenuManager." + call);
 			Assert.Equal(scene, Application.loadedLevelName);
 		}
-		game.Do("load MainMenu", "call ShieldInfo.setShieldType");
+		game.Do("load MainMenu", "click Shield2");
 		Assert.Equal("Achievments", Application.loadedLevelName);
-		Assert.Equal(1, MenuManager.Instance.actShieldID);
+		Assert.Equal(2, MenuManager.Instance.actShieldID);
 	}
 
 	[Fact]
