@@ -150,7 +150,9 @@ public class MenuTests
 		using var game = new TestGame();
 		for (int level = 1; level <= 4; level++) LevelManager.Instance.setPassedForLevel(level);
 		LevelManager.Instance.skipLevel(5);
-		game.Do("load MainMenu", "call MenuManager.openOptionsWindow", "press ResetButton 1");
+		game.Do("load MainMenu", "call MenuManager.openOptionsWindow");
+		Assert.Null(game.Shown("ResetConfirmInfo"));
+		game.Do("press ResetButton 1");
 		Assert.Equal("6", game.Shown("ActLevelText"));
 
 		game.Do("press ResetButton 3.5");
