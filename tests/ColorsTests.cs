@@ -79,6 +79,7 @@ public class ColorsTests
 		game.Do("load CustomColors2", "call CustomColorsManager.setSelector 1", "call ColorPicker.AssignColor #102030", "wait 0.1",
 			"call CustomColorsManager.applyCustomColors");
 		Assert.Equal("CUSTOM COLORS APPLIED", game.Shown("textMsg"));
+		Assert.Equal(CustomColorsManager.defaultColors.Shapes, LevelManager.Instance.getCustomColors().Shapes);
 
 		game.Start("CustomColors2");
 		Assert.Equal(Picked, Camera.main.backgroundColor);
