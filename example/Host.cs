@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -66,6 +67,7 @@ public class Host
 				case "call": Call(arg); break;
 				case "type": TypeText(arg); break;
 				case "press": Press(arg); break;
+				case "scroll": Scroll(arg); break;
 				case "background": Engine.Background(Number(arg)); Engine.Step(); break;
 				case "load": Application.LoadLevel(arg); Engine.Step(); break;
 				case "show": Show(); break;
@@ -120,6 +122,15 @@ public class Host
 		foreach (var h in down) h.OnPointerDown(new PointerEventData());
 		Engine.Run(Number(parts[1]));
 		foreach (var h in up) h.OnPointerUp(new PointerEventData());
+		Engine.Step();
+	}
+
+	/// <summary>Brings a data row of a list into view, as the player's drag would.</summary>
+	void Scroll(string arg)
+	{
+		var parts = arg.Split(' ');
+		var list = Active(parts[0]).GetComponent<EnhancedScroller>() ?? throw new HostException("no list " + parts[0]);
+		list.JumpToDataIndex(int.Parse(parts[1]));
 		Engine.Step();
 	}
 

@@ -151,12 +151,12 @@ public class ChooseLevelsTests
 		Assert.Equal("LevelPics/Level1", first.imageUp.sprite.name);
 		Assert.Equal("suspLevelImage", first.imageDown.sprite.name);
 
-		Scroller.JumpToDataIndex(50);
+		game.Do("scroll LevelList 50");
 		Assert.DoesNotContain(Scroller.VisibleCells, c => ((LevelsOnDemandView)c).levelNumTextUp.text == "1");
 		Assert.Contains(Scroller.VisibleCells, c => ((LevelsOnDemandView)c).levelNumTextUp.text == "101");
 
 		LevelsOnDemandView.dragging = true;
-		Scroller.JumpToDataIndex(0);
+		game.Do("scroll LevelList 0");
 		LevelsOnDemandView.dragging = false;
 		// Cleared when it left the view, and not loaded again while dragging.
 		var again = (LevelsOnDemandView)Scroller.VisibleCells[0];

@@ -58,9 +58,7 @@ public class ServicesTests
 	{
 		using var game = new TestGame();
 		for (int i = 0; i < 10; i++) LevelManager.Instance.addShot(1);
-		game.Do("load MainMenu");
-		Engine.SceneObjects.First(g => g.name == "Shield1").GetComponent<ShieldInfo>().setShieldType();
-		game.Do("wait 0.1");
+		game.Do("load MainMenu", "click Shield1", "wait 0.1");
 		Assert.Equal("Achievments", Application.loadedLevelName);
 		Assert.Equal($"COMPLETED ACHIEVEMENTS: 1/{Achievs.getAchievmentsList().Count}", game.Shown("AchievCounter"));
 		var scroller = TestGame.Active("AchievList").GetComponent<EnhancedScroller>();
@@ -70,7 +68,7 @@ public class ServicesTests
 		Assert.True(((AchievRightView)first).laurImage.activeSelf);
 		Assert.Equal(0, Achievs.countFreshCompletedByCategory(1));
 
-		scroller.JumpToDataIndex(0);
+		game.Do("scroll AchievList 0");
 		Assert.IsType<AchievLeftView>(scroller.VisibleCells[0]);
 		Assert.Equal("NOVICE", ((AchievLeftView)scroller.VisibleCells[0]).categoryText.text);
 	}
@@ -105,8 +103,7 @@ public class ServicesTests
 		string shown = game.Do("show");
 		Assert.Contains("descText: LEVELS 1-25\nvalueText: 10", shown.Replace("\r", ""));
 		Assert.Contains("show leaderboard leaderboard_completed_levels", game.Do("call NormalSlotAvailView.onSelect"));
-		TestGame.Active("LeaderList").GetComponent<EnhancedScroller>().JumpToDataIndex(16);
-		shown = game.Do("show");
+		shown = game.Do("scroll LeaderList 16", "show");
 		Assert.Contains("descText: LEVEL 21\nvalueText: 12.5s", shown.Replace("\r", ""));
 		game.Do("call TimeSlotAvailView.onPlay");
 		Assert.Equal("Level021", Application.loadedLevelName);
