@@ -1,4 +1,4 @@
-// Stand-in for the GameAnalytics SDK: it keeps every event it is sent, with its values.
+// Stand-in for the GameAnalytics SDK: it keeps every event it is sent, with its values, and reports it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,16 +13,22 @@ namespace GameAnalyticsSDK
 
 		static GameAnalytics() => Engine.ResetHooks += Events.Clear;
 
+		static void Send(string e)
+		{
+			Events.Add(e);
+			EventLog.Report("analytics: " + e);
+		}
+
 		public static void NewResourceEvent(GAResourceFlowType flowType, string currency, float amount, string itemType, string itemId) =>
-			Events.Add($"resource {flowType} {currency} {amount} {itemType} {itemId}");
+			Send($"resource {flowType} {currency} {amount} {itemType} {itemId}");
 
 		public static void NewProgressionEvent(GAProgressionStatus status, string progression01) =>
-			Events.Add($"progression {status} {progression01}");
+			Send($"progression {status} {progression01}");
 
 		public static void NewProgressionEvent(GAProgressionStatus status, string progression01, int score) =>
-			Events.Add($"progression {status} {progression01} {score}");
+			Send($"progression {status} {progression01} {score}");
 
-		public static void NewDesignEvent(string eventName) => Events.Add("design " + eventName);
-		public static void NewDesignEvent(string eventName, float value) => Events.Add($"design {eventName} {value}");
+		public static void NewDesignEvent(string eventName) => Send("design " + eventName);
+		public static void NewDesignEvent(string eventName, float value) => Send($"design {eventName} {value}");
 	}
 }
