@@ -727,6 +727,7 @@ public class MenuManager : MonoBehaviour {
 			IAPManager.Instance.restorePurchases ();
 			
 			Instance.refreshLevelButtonsLabels ();
+			Instance.refreshUndoQuantityLabels ();
 		}
 	}
 	

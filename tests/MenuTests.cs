@@ -183,7 +183,7 @@ public class MenuTests
 		using var game = new TestGame(online: true, proxyPort: ((IPEndPoint)server.LocalEndpoint).Port);
 		// Each frame waits up to its own time for the answer: up to 4 s here.
 		for (int i = 0; i < 40 && game.Shown("textMsg") == null; i++) game.Do("wait 0.1");
-		Assert.True(answer.IsCompleted, "no request");
+		Assert.True(answer.Wait(5000), "no request");
 		Assert.Equal("New version is available!", game.Shown("textMsg"));
 		Assert.StartsWith("GET http://games.example/games/", answer.Result);
 		Assert.Equal("Ver. 1.4", game.Shown("versionField"));

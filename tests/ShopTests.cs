@@ -101,6 +101,7 @@ public class ShopTests
 		Assert.Equal("6", game.Shown("ActLevelText"));
 		Assert.Contains("billing: consume undopack_10", events);
 		Assert.Equal(15, LevelManager.Instance.getUndo());
+		Assert.Equal("15", game.Shown("UndoQuantityText"));
 		Assert.Contains("resource Source Undo 10 Purchase Pack10", GameAnalytics.Events);
 
 		Store.OwnForTest("unlock_all");
