@@ -106,6 +106,7 @@ public class AdManager : MonoBehaviour {
 				{
 					if(userOnline)
 					{
+						destroyAdmobBanner();
 						admobBanner = GoogleMobileAd.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.SMART_BANNER);
 					}
 				}

@@ -428,6 +428,7 @@ public class CustomColorsManager : MonoBehaviour
 			fastMsg.setTextMsg(msg);
 			fastMsg.gameObject.SetActive(true);
 			// Hidden by name after 1.5 s; renaming hideFastMsg breaks this call silently.
+			CancelInvoke("hideFastMsg");
 			Invoke("hideFastMsg", 1.5f);
 		}
 	}

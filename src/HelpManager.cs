@@ -344,7 +344,7 @@ public class HelpManager : MonoBehaviour
                 return;
 
 
-            if (occNum == OCC_COUNTER)
+            if (occNum >= OCC_COUNTER && makeOccasion)
             {
                 lastShotTime = nowTime;
 

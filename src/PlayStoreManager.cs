@@ -134,11 +134,10 @@ public class PlayStoreManager : MonoBehaviour {
 
 
 	private void OnAchievementsLoaded(GooglePlayResult result) {
-		// Unsubscribes after the first result, even a failed one, so a failed load is not retried
-		// by this handler; OnPlayerConnected retries while achievementsLoaded is false.
-		GooglePlayManager.ActionAchievementsLoaded -= OnAchievementsLoaded;
-		
+		// Stays subscribed until a load succeeds, so the reload that OnPlayerConnected starts while
+		// achievementsLoaded is false still reaches this handler.
 		if(result.IsSucceeded) {
+			GooglePlayManager.ActionAchievementsLoaded -= OnAchievementsLoaded;
 			achievementsLoaded = true;
 			synchronizeAchievements();
 		}
@@ -192,11 +191,10 @@ public class PlayStoreManager : MonoBehaviour {
 	}
 
 	private void OnLeaderBoardsLoaded(GooglePlayResult result) {
-		// Same one-shot subscription as for achievements; a later reconnect reloads only while
-		// leaderboardsLoaded is false.
-		GooglePlayManager.ActionLeaderboardsLoaded -= OnLeaderBoardsLoaded;
-		
+		// Stays subscribed until a load succeeds, as for achievements; a later reconnect reloads
+		// only while leaderboardsLoaded is false.
 		if(result.IsSucceeded) {
+			GooglePlayManager.ActionLeaderboardsLoaded -= OnLeaderBoardsLoaded;
 			leaderboardsLoaded = true;
 			updateLeaderboards();
 		}

@@ -107,6 +107,7 @@ public class StatsManager : MonoBehaviour {
 		// set once the sign has been instantiated, which the first showHideHeaderElems(false) call
 		// does.
 		int height = topPos - bottomPos;
+		if (tex != null) Destroy (tex);
 		tex = new Texture2D (width, height, TextureFormat.RGB24, false);
 		// Rect is in screen pixels, so world corners give pixel rows only with a screen-space
 		// canvas.

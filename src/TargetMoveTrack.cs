@@ -443,7 +443,7 @@ public class TargetMoveTrack
                 rotates.Add(new RotateDef(90, -1, 0.5f, Ease.OutQuint, true));
                 pauses.Add(2.8f);
             }
-            return rotateSequence(myTarget, rotates, pauses, LoopType.Restart,true);
+            return rotateSequence(myTarget, rotates, pauses, LoopType.Incremental,true);
         }
 
         if (level == 9143)

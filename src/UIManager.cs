@@ -267,6 +267,7 @@ public class UIManager : MonoBehaviour {
 		if (fastMsg != null) {
 			fastMsg.setTextMsg(msg);
 			fastMsg.gameObject.SetActive(true);
+			CancelInvoke("hideFastMsg");
 			Invoke("hideFastMsg", 1.5f);
 		}
 	}
@@ -281,6 +282,8 @@ public class UIManager : MonoBehaviour {
 		if (allUIGO != null) {
 			fastMsgGO.transform.SetParent(allUIGO.transform, false);
 			fastMsg = fastMsgGO.GetComponent<FastMsg>();
+		} else {
+			Destroy(fastMsgGO);
 		}
 	}
 

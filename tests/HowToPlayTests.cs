@@ -44,6 +44,16 @@ public class HowToPlayTests
 	}
 
 	[Fact]
+	public void AShapeTheCrosshairCrossedBeforeShotModeIsShotOnALaterPass()
+	{
+		using var game = new TestGame();
+		game.Do("call MenuManager.openHowToPlayScene");
+		TestGame.Active("Circle").transform.position = new Vector3(10, 10, 0);
+		for (int i = 0; i < 40 && game.Shown("RemainShots") == "2"; i++) game.Do("wait 1");
+		Assert.Contains("target Square: (-2.00, -1.00, 0.00) hit", game.Do("show"));
+	}
+
+	[Fact]
 	public void FromLevelOnesFirstRunTheHelpLeadsIntoLevelOne()
 	{
 		using var game = new TestGame();

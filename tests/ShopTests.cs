@@ -148,7 +148,9 @@ public class ShopTests
 	public void TheBannerIsMadeAgainEveryHalfMinuteOutsideALevelButNeverForAnAdFreePlayer()
 	{
 		using var game = new TestGame(online: true);
-		Assert.Contains("admob: create banner", game.Do("wait 30.1"));
+		string events = game.Do("wait 30.1");
+		Assert.Contains("admob: create banner", events);
+		Assert.Contains("admob: destroy banner", events);
 		game.PlayLevel(2);
 		Assert.DoesNotContain("admob", game.Do("wait 31"));
 

@@ -60,7 +60,7 @@ public class SocialTests
 		Assert.Contains("open url https://twitter.com/", game.Do("call MenuManager.openTwitterPage"));
 		Assert.Contains("open url https://www.facebook.com/", game.Do("call MenuManager.openFacebookPage"));
 		Assert.Contains("open url https://www.youtube.com/", game.Do("call MenuManager.openYouTubeChannel"));
-		Assert.Contains("start activity android.content.Intent", game.Do("call MenuManager.shareAndroid"));
+		Assert.Contains("at link: https://play.google.com/store/apps/details?id=", game.Do("call MenuManager.shareAndroid"));
 	}
 
 	[Fact]

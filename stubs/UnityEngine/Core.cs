@@ -156,6 +156,7 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
+		public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
 	}
 
 	public class Transform : Component, IEnumerable
