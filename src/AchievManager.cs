@@ -656,16 +656,16 @@ public class AchievManager : MonoBehaviour
 		categoryOrder = new List<int>();
 		// Starts at 0, which no category uses, so the first entry always starts a new group. A
 		// category that appears again after another one would be listed twice.
-		int tempCatVal = 0;
+		int lastCategoryID = 0;
 
 		for(int i = 0; i < achievs.Count; i++)
 		{
 			Achievment ac = achievs [i];
 
-			if(ac.CategoryID != tempCatVal)
+			if(ac.CategoryID != lastCategoryID)
 			{
 				categoryOrder.Add(ac.CategoryID);
-				tempCatVal = ac.CategoryID;
+				lastCategoryID = ac.CategoryID;
 			}
 		}
 	}

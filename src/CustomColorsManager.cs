@@ -537,7 +537,7 @@ public class CustomColorsManager : MonoBehaviour
 			new Color32(255, 255, 255, 255)
 		};
 		// levelApla
-		Color32[] hitsL = new Color32[8]
+		Color32[] levelAplas = new Color32[8]
 		{
 			new Color32(255, 255, 255, 255),
 			new Color32(0, 159, 255, 255),
@@ -549,7 +549,7 @@ public class CustomColorsManager : MonoBehaviour
 			new Color32(255, 255, 255, 255)
 		};
 		// levelNumber
-		Color32[] bgL = new Color32[8]
+		Color32[] levelNumbers = new Color32[8]
 		{
 			new Color32(77, 150, 114, 255),
 			new Color32(255, 255, 255, 255),
@@ -571,8 +571,8 @@ public class CustomColorsManager : MonoBehaviour
 			actPack.Sights = sights[i];
 			actPack.Icons = icons[i];
 			actPack.Texts = texts[i];
-			actPack.LevelApla = hitsL[i];
-			actPack.LevelNumber = bgL[i];
+			actPack.LevelApla = levelAplas[i];
+			actPack.LevelNumber = levelNumbers[i];
 			predefinedColors[i] = actPack;
 		}
 	}

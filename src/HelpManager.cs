@@ -57,7 +57,7 @@ public class HelpManager : MonoBehaviour
     private Sprite handDownSprite;
 
     private const float FIRST_SHOT_DELAY = 0.5f;
-    private const float TIME_DISTANCE_BEETWEN_SHOTS = 2.0f;
+    private const float TIME_DISTANCE_BETWEEN_SHOTS = 2.0f;
     private const int OCC_COUNTER = 10;
 
     public static HelpManager Instance;
@@ -210,7 +210,7 @@ public class HelpManager : MonoBehaviour
             started = true;
 
             //wait before starget shots
-            yield return new WaitForSeconds(TIME_DISTANCE_BEETWEN_SHOTS);
+            yield return new WaitForSeconds(TIME_DISTANCE_BETWEEN_SHOTS);
 
             //info about hit mode
             hideFollowText();
@@ -338,7 +338,7 @@ public class HelpManager : MonoBehaviour
             bool shotInterval = false;
 
             float nowTime = Time.time;
-            if (nowTime - FIRST_SHOT_DELAY > hitStartTime && nowTime - lastShotTime > TIME_DISTANCE_BEETWEN_SHOTS)
+            if (nowTime - FIRST_SHOT_DELAY > hitStartTime && nowTime - lastShotTime > TIME_DISTANCE_BETWEEN_SHOTS)
                 shotInterval = true;
             else
                 return;

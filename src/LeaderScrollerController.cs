@@ -74,7 +74,7 @@ public class LeaderScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 			// The leaderboard id joins the bounds with no separator, so range 1 gives
 			// "shots_to_complete_levels_125", while the store name keeps the dash ("1-25").
 			var leaderId = "shots_to_complete_levels_" + ((i-1) * 25 + 1) + "" + ((i) * 25);
-			var storeId = "Shots to complete levels " + ((i-1) * 25 + 1) + "-" + ((i) * 25);
+			var storeName = "Shots to complete levels " + ((i-1) * 25 + 1) + "-" + ((i) * 25);
 			// A range only gets a shot total and a leaderboard entry once the range check passes;
 			// otherwise the slot shows an empty value and uses the not-available view.
 			var available = LevelManager.Instance.checkAllPassedLevelsFromRange(i);
@@ -84,7 +84,7 @@ public class LeaderScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 				value = sum.ToString();
 				// Shot totals are marked less-is-better, so only a lower total than the stored
 				// score gets submitted.
-				_leadResults.Add(new LeadResult(storeId, leaderId,false, sum));
+				_leadResults.Add(new LeadResult(storeName, leaderId,false, sum));
 			}
 
 
@@ -138,14 +138,14 @@ public class LeaderScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 	//class to hold info about data from which to get best / worst and leaderboard name
 	private class LeadResult
 	{
-		public string leaderboardId = string.Empty;
+		public string leaderboardName = string.Empty;
 		public string leaderboardGP = string.Empty;
 		public bool moreIsBetter = true;
 		public long value;
 
-		public LeadResult(string id, string leadGP, bool moreBetter, long val)
+		public LeadResult(string name, string leadGP, bool moreBetter, long val)
 		{
-			leaderboardId = id;
+			leaderboardName = name;
 			leaderboardGP = leadGP;
 			moreIsBetter = moreBetter;
 			value = val;
@@ -158,9 +158,9 @@ public class LeaderScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 		foreach (var leadResult in _leadResults)
 		{
 
-			// Lookup uses the display name (leaderboardId), but submission uses "leaderboard_"
+			// Lookup uses the display name (leaderboardName), but submission uses "leaderboard_"
 			// plus leaderboardGP; both must match the same board.
-			var  oldVal = PlayStoreManager.Instance.findLeaderboardScoreForName(leadResult.leaderboardId);
+			var  oldVal = PlayStoreManager.Instance.findLeaderboardScoreForName(leadResult.leaderboardName);
 
 			// -1 is treated as "no stored score", so an equal stored value skips submission while
 			// a missing one always submits.

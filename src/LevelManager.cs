@@ -1117,13 +1117,13 @@ public class LevelManager : MonoBehaviour {
 
 	public string getGlobalPlayTime()
 	{
-		int allP = globalPlayTime + playTime;
+		int allPlayTime = globalPlayTime + playTime;
 
 		// playTime holds the seconds of this session not yet folded into globalPlayTime. The sum
 		// is shown as whole hours and two-digit minutes, for example 3725 s becomes "1h 02m" and
 		// 90000 s becomes "25h 00m".
-		int minutes = (int)(allP / 60 % 60);
-		int hours = (int)(allP / 3600);
+		int minutes = (int)(allPlayTime / 60 % 60);
+		int hours = (int)(allPlayTime / 3600);
 		string inString = hours.ToString() + "h " + minutes.ToString("00") + "m";
 		return inString;
 	}
@@ -1183,24 +1183,24 @@ public class LevelManager : MonoBehaviour {
 			return 0;
 		}
 
-		int undo = 0;
+		int giftUndo = 0;
 		// Level 50 gives 3, 100 gives 5, 150 gives 7. Other multiples of 5 give 1 below level 100
 		// and 2 from level 100 up, so levels 45 and 120 give 1 and 2.
 		if (level == 50) {
-			undo = 3;
+			giftUndo = 3;
 		} else if (level == 100) {
-			undo = 5;
+			giftUndo = 5;
 		} else if (level == 150) {
-			undo = 7;
+			giftUndo = 7;
 		} else {
 			if (level < 100) {
-				undo = 1;
+				giftUndo = 1;
 			} else {
-				undo = 2;
+				giftUndo = 2;
 			}
 		}
 
-		return undo;
+		return giftUndo;
 	}
 
 	public void setPassedForLevel(int level)
@@ -1225,11 +1225,11 @@ public class LevelManager : MonoBehaviour {
 				// connected. The totals are computed after IsPassed is set, so they include this
 				// level.
 				if (PlayStoreManager.Instance.isStoreConnected()) {
-					int sumPaLe = Instance.sumPassedLevels();
-					int sumPALFT = Instance.sumLevelsPassedFirstAttempt();
+					int passedLevels = Instance.sumPassedLevels();
+					int passedFirstAttempt = Instance.sumLevelsPassedFirstAttempt();
 
-					PlayStoreManager.Instance.submitScoreForLeaderboard("leaderboard_completed_levels", sumPaLe);
-					PlayStoreManager.Instance.submitScoreForLeaderboard("leaderboard_passed_at_first_attempt", sumPALFT);
+					PlayStoreManager.Instance.submitScoreForLeaderboard("leaderboard_completed_levels", passedLevels);
+					PlayStoreManager.Instance.submitScoreForLeaderboard("leaderboard_passed_at_first_attempt", passedFirstAttempt);
 				}
 			}
 

@@ -193,8 +193,8 @@ public class MenuManager : MonoBehaviour {
 	}
 	
 	private void refreshSocialShares () {
-		bool wasShared = LevelManager.Instance.showShareExclamation();
-		socialSharePanel.SetActive(wasShared);
+		bool showExclamation = LevelManager.Instance.showShareExclamation();
+		socialSharePanel.SetActive(showExclamation);
 	}
 	
 	//update all freshPanels
@@ -280,8 +280,8 @@ public class MenuManager : MonoBehaviour {
 	/// </summary>
 	private void refreshShields () {
 		for (int i = 0; i <= 6; i++) {
-			int actLevel = AchievManager.Instance.getShieldLevelByCategory (i+1);
-			shieldsBar[i].valueCurrent = actLevel;
+			int shieldLevel = AchievManager.Instance.getShieldLevelByCategory (i+1);
+			shieldsBar[i].valueCurrent = shieldLevel;
 		}
 	}
 	

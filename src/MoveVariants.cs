@@ -43,7 +43,7 @@ public class MoveVariants : MonoBehaviour {
 
 	public GameObject sightElem;
 	
-	private Ease[] easyTypes;
+	private Ease[] easeTypes;
 	
 	private Color[] colors; 
 	
@@ -74,8 +74,8 @@ public class MoveVariants : MonoBehaviour {
 				nextSight.GetComponent<Renderer>().material.color = colors[indx];
 			}
 			
-			// The ease index equals the row index, so easyTypes must hold at least 25 entries.
-			SightMoveTrack.getMoveVariantTween (nextSight.transform, x, y,  easyTypes[i]);
+			// The ease index equals the row index, so easeTypes must hold at least 25 entries.
+			SightMoveTrack.getMoveVariantTween (nextSight.transform, x, y,  easeTypes[i]);
 		}
 	}
 	
@@ -105,40 +105,40 @@ public class MoveVariants : MonoBehaviour {
 	/// </summary>
 	private void initEaseTypes () {
 		
-		easyTypes = new Ease[25];
+		easeTypes = new Ease[25];
 		
-		easyTypes[0] = Ease.Linear;
-		easyTypes[1] = Ease.InSine;
-		easyTypes[2] = Ease.OutSine;
-		easyTypes[3] = Ease.InOutSine;
+		easeTypes[0] = Ease.Linear;
+		easeTypes[1] = Ease.InSine;
+		easeTypes[2] = Ease.OutSine;
+		easeTypes[3] = Ease.InOutSine;
 		
-		easyTypes[4] = Ease.InBounce;
-		easyTypes[5] = Ease.OutBounce;
-		easyTypes[6] = Ease.InOutBounce;
+		easeTypes[4] = Ease.InBounce;
+		easeTypes[5] = Ease.OutBounce;
+		easeTypes[6] = Ease.InOutBounce;
 		
-		easyTypes[7] = Ease.InCirc;
-		easyTypes[8] = Ease.OutCirc;
-		easyTypes[9] = Ease.InOutCirc;
+		easeTypes[7] = Ease.InCirc;
+		easeTypes[8] = Ease.OutCirc;
+		easeTypes[9] = Ease.InOutCirc;
 		
-		easyTypes[10] = Ease.InCubic;
-		easyTypes[11] = Ease.OutCubic;
-		easyTypes[12] = Ease.InOutCubic;
+		easeTypes[10] = Ease.InCubic;
+		easeTypes[11] = Ease.OutCubic;
+		easeTypes[12] = Ease.InOutCubic;
 		
-		easyTypes[13] = Ease.InQuint;
-		easyTypes[14] = Ease.OutQuint;
-		easyTypes[15] = Ease.InOutQuint;
+		easeTypes[13] = Ease.InQuint;
+		easeTypes[14] = Ease.OutQuint;
+		easeTypes[15] = Ease.InOutQuint;
 		
-		easyTypes[16] = Ease.InExpo;
-		easyTypes[17] = Ease.OutExpo;
-		easyTypes[18] = Ease.InOutExpo;
+		easeTypes[16] = Ease.InExpo;
+		easeTypes[17] = Ease.OutExpo;
+		easeTypes[18] = Ease.InOutExpo;
 		
-		easyTypes[19] = Ease.InQuad;
-		easyTypes[20] = Ease.OutQuad;
-		easyTypes[21] = Ease.InOutQuad;
+		easeTypes[19] = Ease.InQuad;
+		easeTypes[20] = Ease.OutQuad;
+		easeTypes[21] = Ease.InOutQuad;
 		
-		easyTypes[22] = Ease.InQuart;
-		easyTypes[23] = Ease.OutQuart;
-		easyTypes[24] = Ease.InOutQuart;
+		easeTypes[22] = Ease.InQuart;
+		easeTypes[23] = Ease.OutQuart;
+		easeTypes[24] = Ease.InOutQuart;
 	}
 	
 	private void initTween () {

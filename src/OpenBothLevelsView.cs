@@ -41,16 +41,16 @@ public class OpenBothLevelsView : EnhancedScrollerCellView
 	}
 
 	public void onPlayUp() {
-		int a = upData.levelNum;
+		int levelNum = upData.levelNum;
 
 		// The scene loads only when LevelManager accepts this level as the current one.
-		if (LevelManager.Instance.setActualLevelEqualsCustomLevel(a)) 
+		if (LevelManager.Instance.setActualLevelEqualsCustomLevel(levelNum)) 
 		{
-			if (a > 1) {
+			if (levelNum > 1) {
 				// Pads to three digits, e.g. level 12 loads scene "Level012".
-				string levelToLoad = "Level" + a.ToString("000");
+				string levelToLoad = "Level" + levelNum.ToString("000");
 				Application.LoadLevel(levelToLoad);
-			} else if (a == 1){
+			} else if (levelNum == 1){
 				// Level 1 opens the tutorial first while it has no attempts yet, and after that
 				// loads Level001 directly.
 				if ( LevelManager.Instance.getAttemptsCounterForLevel(1) == 0) {

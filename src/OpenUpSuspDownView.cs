@@ -31,14 +31,14 @@ public class OpenUpSuspDownView : EnhancedScrollerCellView
 	}
 
 	public void onPlayUp() {
-		int a = upData.levelNum;
+		int levelNum = upData.levelNum;
 
-		if (LevelManager.Instance.setActualLevelEqualsCustomLevel(a)) 
+		if (LevelManager.Instance.setActualLevelEqualsCustomLevel(levelNum)) 
 		{
-			if (a > 1) {
-				string levelToLoad = "Level" + a.ToString("000");
+			if (levelNum > 1) {
+				string levelToLoad = "Level" + levelNum.ToString("000");
 				Application.LoadLevel(levelToLoad);
-			} else if (a == 1){
+			} else if (levelNum == 1){
 				// A first try at level 1 goes to the tutorial instead of the level.
 				if ( LevelManager.Instance.getAttemptsCounterForLevel(1) == 0) {
 					MenuManager.Instance.runHelpFromMenu = false;

@@ -1820,7 +1820,7 @@ public class PlayManager : MonoBehaviour {
 
 			// if game image is more narrow, cropp its height
 			float needHeight = currentHeight / yToXRatio;
-			float crroppHeight = needHeight - currentWidth;
+			float cropHeight = needHeight - currentWidth;
 
 			// else crop its width
 			float needWidth = currentWidth * yToXRatio;
@@ -1830,8 +1830,8 @@ public class PlayManager : MonoBehaviour {
 			// the horizontal offsets shrink. Otherwise the vertical offsets shrink. When neither
 			// test holds, the box is left unchanged.
 			if (needHeight <= currentWidth) {
-				rectTrans.offsetMax = new Vector2 (crroppHeight / 2, rectTrans.offsetMax.y); 
-				rectTrans.offsetMin = new Vector2 (-crroppHeight / 2, rectTrans.offsetMin.y);
+				rectTrans.offsetMax = new Vector2 (cropHeight / 2, rectTrans.offsetMax.y); 
+				rectTrans.offsetMin = new Vector2 (-cropHeight / 2, rectTrans.offsetMin.y);
 			} else if (needWidth <= currentHeight) {
 				rectTrans.offsetMin = new Vector2 (rectTrans.offsetMin.x, -cropWidth / 2);
 				rectTrans.offsetMax = new Vector2 (rectTrans.offsetMax.x, cropWidth / 2);

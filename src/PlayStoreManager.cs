@@ -374,7 +374,7 @@ public class PlayStoreManager : MonoBehaviour {
 		for (int i = 0; i < _leadResults.Count; i++) {
 			LeadResult leadResult = _leadResults[i];
 
-			long gpValue = findLeaderboardScoreForName(leadResult.leaderboardId);
+			long gpValue = findLeaderboardScoreForName(leadResult.leaderboardName);
 
 			if (gpValue == -1 || gpValue != leadResult.value) {
 				if (leadResult.moreIsBetter) {
@@ -431,7 +431,7 @@ public class PlayStoreManager : MonoBehaviour {
 			// The id joins both bounds with no separator, e.g. i = 2 gives
 			// "shots_to_complete_levels_2650", while the display name gets "26-50".
 			string gpLeaderboardID = "shots_to_complete_levels_" + ((i-1)*25 + 1) + (i*25);
-			string leaderboarName = "Shots to complete levels " + ((i-1)*25 + 1) + "-" + i*25;
+			string leaderboardName = "Shots to complete levels " + ((i-1)*25 + 1) + "-" + i*25;
 
 			bool groupPassedCompleteLevels = LevelManager.Instance.checkAllPassedLevelsFromRange(i);
 
@@ -440,13 +440,13 @@ public class PlayStoreManager : MonoBehaviour {
 				int groupShots = LevelManager.Instance.countAllShotsFromPassedLevelsFromRange(i);
 				showedValue = groupShots.ToString();
 
-				_leadResults.Add (new LeadResult (leaderboarName, gpLeaderboardID, false, groupShots));
+				_leadResults.Add (new LeadResult (leaderboardName, gpLeaderboardID, false, groupShots));
 			}
 		}
 
-		List<int> rankLevelss = LevelManager.getRankLevels();
-		for (int i = 0; i < rankLevelss.Count; i++) {
-			int rankLevel = rankLevelss[i];
+		List<int> rankLevels = LevelManager.getRankLevels();
+		for (int i = 0; i < rankLevels.Count; i++) {
+			int rankLevel = rankLevels[i];
 			bool available = LevelManager.Instance.levelAvailable(rankLevel);
 			if (!available) {
 				continue;
@@ -499,22 +499,22 @@ public class PlayStoreManager : MonoBehaviour {
 	#region private classes
 
 	/// <summary>
-	/// One leaderboard to sync: leaderboardId is the name used for lookup, leaderboardGP the bare
+	/// One leaderboard to sync: leaderboardName is used for lookup, leaderboardGP is the bare
 	/// id used for submitting.
 	/// </summary>
 	private class LeadResult {
 
-		public string leaderboardId = string.Empty;
+		public string leaderboardName = string.Empty;
 		public string leaderboardGP = string.Empty;
 		public bool moreIsBetter = true;
 		public long value;
 
-		public LeadResult(string id,
+		public LeadResult(string name,
 		                  string leadGP,
 		                  bool moreBetter,
 		                  long val) {
 
-			leaderboardId = id;
+			leaderboardName = name;
 			leaderboardGP = leadGP;
 			moreIsBetter = moreBetter;
 			value = val;

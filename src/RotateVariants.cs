@@ -8,7 +8,7 @@ public class RotateVariants : MonoBehaviour {
 
 	public GameObject rotateElem;
 
-	private Ease[] easyTypes;
+	private Ease[] easeTypes;
 	private Color[] colors;
 	void Awake() {
 		initEaseTypes();
@@ -35,8 +35,8 @@ public class RotateVariants : MonoBehaviour {
 			// more rows before colors must grow too.
 			go.GetComponent<Renderer>().material.color = colors[line];
 
-			// easyTypes must hold at least as many entries as the loop runs, 30 here.
-			TargetMoveTrack.getRotateVariantSequence(go.transform, easyTypes[i]);
+			// easeTypes must hold at least as many entries as the loop runs, 30 here.
+			TargetMoveTrack.getRotateVariantSequence(go.transform, easeTypes[i]);
 		}
 	}
 
@@ -59,47 +59,47 @@ public class RotateVariants : MonoBehaviour {
 
 	private void initEaseTypes() {
 
-		easyTypes = new Ease[30];
+		easeTypes = new Ease[30];
 
-		easyTypes[0]	= Ease.InBack;
-		easyTypes[1]	= Ease.OutBack;
-		easyTypes[2]	= Ease.InOutBack;
+		easeTypes[0]	= Ease.InBack;
+		easeTypes[1]	= Ease.OutBack;
+		easeTypes[2]	= Ease.InOutBack;
 
-		easyTypes[3]	= Ease.InSine;
-		easyTypes[4]	= Ease.OutSine;
-		easyTypes[5]	= Ease.InOutSine;
+		easeTypes[3]	= Ease.InSine;
+		easeTypes[4]	= Ease.OutSine;
+		easeTypes[5]	= Ease.InOutSine;
 
 
-		easyTypes[6]	= Ease.InBounce;
-		easyTypes[7]	= Ease.OutBounce;
-		easyTypes[8]	= Ease.InOutBounce;
+		easeTypes[6]	= Ease.InBounce;
+		easeTypes[7]	= Ease.OutBounce;
+		easeTypes[8]	= Ease.InOutBounce;
 
-		easyTypes[9]	= Ease.InCirc;
-		easyTypes[10]	= Ease.OutCirc;
-		easyTypes[11]	= Ease.InOutCirc;
+		easeTypes[9]	= Ease.InCirc;
+		easeTypes[10]	= Ease.OutCirc;
+		easeTypes[11]	= Ease.InOutCirc;
 
-		easyTypes[12]	= Ease.InCubic;
-		easyTypes[13]	= Ease.OutCubic;
-		easyTypes[14]	= Ease.InOutCubic;
+		easeTypes[12]	= Ease.InCubic;
+		easeTypes[13]	= Ease.OutCubic;
+		easeTypes[14]	= Ease.InOutCubic;
 
-		easyTypes[15]	= Ease.InElastic;
-		easyTypes[16]	= Ease.OutElastic;
-		easyTypes[17]	= Ease.InOutElastic;
+		easeTypes[15]	= Ease.InElastic;
+		easeTypes[16]	= Ease.OutElastic;
+		easeTypes[17]	= Ease.InOutElastic;
 
-		easyTypes[18]	= Ease.InQuint;
-		easyTypes[19]	= Ease.OutQuint;
-		easyTypes[20]	= Ease.InOutQuint;
+		easeTypes[18]	= Ease.InQuint;
+		easeTypes[19]	= Ease.OutQuint;
+		easeTypes[20]	= Ease.InOutQuint;
 			
-		easyTypes[21]	= Ease.InExpo;
-		easyTypes[22]	= Ease.OutExpo;
-		easyTypes[23]	= Ease.InOutExpo;
+		easeTypes[21]	= Ease.InExpo;
+		easeTypes[22]	= Ease.OutExpo;
+		easeTypes[23]	= Ease.InOutExpo;
 
-		easyTypes[24]	= Ease.InQuad;
-		easyTypes[25]	= Ease.OutQuad;
-		easyTypes[26]	= Ease.InOutQuad;
+		easeTypes[24]	= Ease.InQuad;
+		easeTypes[25]	= Ease.OutQuad;
+		easeTypes[26]	= Ease.InOutQuad;
 
-		easyTypes[27]	= Ease.InQuart;
-		easyTypes[28]	= Ease.OutQuart;
-		easyTypes[29]	= Ease.InOutQuart;
+		easeTypes[27]	= Ease.InQuart;
+		easeTypes[28]	= Ease.OutQuart;
+		easeTypes[29]	= Ease.InOutQuart;
 	}
 }

@@ -59,11 +59,11 @@ public class SaveManager : MonoBehaviour {
 	}
 
 	public int loadUsedUndo() {
-		int undoQuantity = 0;
+		int usedUndo = 0;
 		if (ES2.Exists(SaveManager.savePath + "?tag=usedUndo")) {
-			undoQuantity = ES2.Load<int>(SaveManager.savePath + "?tag=usedUndo");
+			usedUndo = ES2.Load<int>(SaveManager.savePath + "?tag=usedUndo");
 		}
-		return undoQuantity;
+		return usedUndo;
 	}
 	
 	public void saveUsedUndo(int newUndoQuantity) {

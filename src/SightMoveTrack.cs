@@ -1127,11 +1127,11 @@ public class SightMoveTrack
 	static Sequence fullRangeVerticalMove(Transform myTarget, float actPos, float vertTime = DEFAULT_VERT_TIME, 
 										  Ease moveType = Ease.Linear, float downRange = MIN_AIM_POS, float upRange = MAX_AIM_POS)
 	{
-		Sequence mySequenceHoriz = DOTween.Sequence();
-		Tween horizTween = createVerticalMoveTween(myTarget, actPos, vertTime, moveType, downRange, upRange);
-		mySequenceHoriz.Append(horizTween).SetLoops(-1, LoopType.Restart);
+		Sequence mySequenceVert = DOTween.Sequence();
+		Tween vertTween = createVerticalMoveTween(myTarget, actPos, vertTime, moveType, downRange, upRange);
+		mySequenceVert.Append(vertTween).SetLoops(-1, LoopType.Restart);
 
-		return mySequenceHoriz;
+		return mySequenceVert;
 	}
 
 	static Tween createHorizontalMoveTween(Transform myTarget, float actPos, float moveTime, Ease easeType, 
@@ -1167,11 +1167,11 @@ public class SightMoveTrack
 		path[1] = new Vector3(0, upRange, -0.1f);
 		path[2] = new Vector3(0, downRange, -0.1f);
 
-		Tween horizTween = myTarget.DOPath(path, moveTime, PathType.Linear, PathMode.Ignore).SetOptions(true, AxisConstraint.None, AxisConstraint.None);
+		Tween vertTween = myTarget.DOPath(path, moveTime, PathType.Linear, PathMode.Ignore).SetOptions(true, AxisConstraint.None, AxisConstraint.None);
 		
-		horizTween.SetEase(easeType);
+		vertTween.SetEase(easeType);
 		
-		return horizTween;
+		return vertTween;
 	}
 
 	/// <summary>
@@ -1202,19 +1202,17 @@ public class SightMoveTrack
 		
 		if (forHoriz) 
 		{
-			Tween moveXTween = myTarget.DOMoveX (-2.5f, 0.9f);
-			mySequence.Append (moveXTween);
-			// Despite the name moveYTween, this is the second X move, because both tweens in this
-			// branch act on X.
-			Tween moveYTween = myTarget.DOMoveX (2.5f, 0.9f);
-			mySequence.Append (moveYTween);
+			Tween firstMoveTween = myTarget.DOMoveX (-2.5f, 0.9f);
+			mySequence.Append (firstMoveTween);
+			Tween secondMoveTween = myTarget.DOMoveX (2.5f, 0.9f);
+			mySequence.Append (secondMoveTween);
 		}
 		else 
 		{
-			Tween moveXTween = myTarget.DOMoveY (-2.5f, 1.15f);
-			mySequence.Append (moveXTween);
-			Tween moveYTween = myTarget.DOMoveY (2.5f, 1.15f);
-			mySequence.Append (moveYTween);
+			Tween firstMoveTween = myTarget.DOMoveY (-2.5f, 1.15f);
+			mySequence.Append (firstMoveTween);
+			Tween secondMoveTween = myTarget.DOMoveY (2.5f, 1.15f);
+			mySequence.Append (secondMoveTween);
 		}
 		
 		mySequence.SetLoops (-1, LoopType.Restart);

@@ -46,7 +46,7 @@ public class SightsMove : MonoBehaviour
 				// Jumping to a random time happens before the pause, so the sights start mid-track
 				// instead of at the start position.
 				if (SightMoveTrack.isRandomPositionLevel (actLevel)) {
-						randomInitPositons ();
+						randomInitPositions ();
 				}
 			
 				// Paused here and resumed in Start, so nothing moves before all objects finish
@@ -82,26 +82,26 @@ public class SightsMove : MonoBehaviour
 
 		#endregion
 
-		private void randomInitPositons ()
+		private void randomInitPositions ()
 		{
 				if (horizSequence == null && vertSequence == null)
 						return;
 			
-				float temp = -1f;
+				float maxSeconds = -1f;
 			
 				if (horizSequence != null && vertSequence != null) {
 						// Uses the shorter duration so the same random time is valid for both
 						// sequences.
-						temp = Mathf.Min (new List<float> { horizSequence.Duration (false), vertSequence.Duration (false) }.ToArray ());
+						maxSeconds = Mathf.Min (new List<float> { horizSequence.Duration (false), vertSequence.Duration (false) }.ToArray ());
 				} else if (horizSequence == null) {
-						temp = vertSequence.Duration (false);
+						maxSeconds = vertSequence.Duration (false);
 				} else if (vertSequence == null) {
-						temp = horizSequence.Duration (false);
+						maxSeconds = horizSequence.Duration (false);
 				}
 
 				// Range is 0 to the shortest duration; with one sequence missing, only the other's
 				// duration counts.
-				float seconds = Random.Range (0f, temp);
+				float seconds = Random.Range (0f, maxSeconds);
 
 				if (horizSequence != null) {
 						horizSequence.Goto (seconds, false);
