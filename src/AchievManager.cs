@@ -300,78 +300,67 @@ public class AchievManager : MonoBehaviour
 		if(completeLevels >= range) return 100;
 		// Flooring keeps values below the range under 100, so 99 of 100 shows 99 and does not
 		// count as completed.
-		int result = (int)Mathf.Floor((float)completeLevels / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)completeLevels / range * 100);
 	}
 
 	public int totalShotsCompleteLevel(int range)
 	{
 		if(totalShots >= range) return 100;
-		int result = (int)Mathf.Floor((float)totalShots / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)totalShots / range * 100);
 	}
 
 	public int totalHitsCompleteLevel(int range)
 	{
 		if(totalHits >= range) return 100;
-		int result = (int)Mathf.Floor((float)totalHits / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)totalHits / range * 100);
 	}
 
 	public int hitsInRowCompleteLevel(int range)
 	{
 		if(hitsInRow >= range) return 100;
-		int result = (int)Mathf.Floor((float)hitsInRow / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)hitsInRow / range * 100);
 	}
 
 	public int discoveredHiddenLevels(int range)
 	{
 		if(hiddenLevels >= range) return 100;
-		int result = (int)Mathf.Floor((float)hiddenLevels / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)hiddenLevels / range * 100);
 	}
 
 	public int totalPassedAtFirstAttempt(int range)
 	{
 		if(passedAtFirstAttempt >= range) return 100;
-		int result = (int)Mathf.Floor((float)passedAtFirstAttempt / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)passedAtFirstAttempt / range * 100);
 	}
 
 	public int totalPassedMoreThanOnce(int range)
 	{
 		if(passedMoreThanOnce >= range) return 100;
-		int result = (int)Mathf.Floor((float)passedMoreThanOnce / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)passedMoreThanOnce / range * 100);
 	}
 
 	public int totalImprovedBestTime(int range)
 	{
 		if(improvedBestTimes >= range) return 100;
-		int result = (int)Mathf.Floor((float)improvedBestTimes / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)improvedBestTimes / range * 100);
 	}
 
 	public int totalHitsAtCircles(int range)
 	{
 		if(totalHitsCircles >= range) return 100;
-		int result = (int)Mathf.Floor((float)totalHitsCircles / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)totalHitsCircles / range * 100);
 	}
 
 	public int totalHitsAtTriangles(int range)
 	{
 		if(totalHitsTriangles >= range) return 100;
-		int result = (int)Mathf.Floor((float)totalHitsTriangles / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)totalHitsTriangles / range * 100);
 	}
 
 	public int totalHitsAtSquares(int range)
 	{
 		if(totalHitsSquares >= range) return 100;
-		int result = (int)Mathf.Floor((float)totalHitsSquares / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)totalHitsSquares / range * 100);
 	}
 
 	/// <summary>
@@ -392,15 +381,13 @@ public class AchievManager : MonoBehaviour
 	public int totalUsedUndo(int range)
 	{
 		if(usedUndos >= range) return 100;
-		int result = (int)Mathf.Floor((float)usedUndos / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)usedUndos / range * 100);
 	}
 
 	public int totalWatchedAds(int range)
 	{
 		if(watchedAds >= range) return 100;
-		int result = (int)Mathf.Floor((float)watchedAds / (float)range * 100);		
-		return result;
+		return (int)Mathf.Floor((float)watchedAds / range * 100);
 	}
 	//--end
 
@@ -712,8 +699,6 @@ public class AchievManager : MonoBehaviour
 	//инициализация ачивочных щитов
 	private void initShieldsImages()
 	{
-		float t1 = Time.realtimeSinceStartup;
-
 		// The sprite lands at the same index as its achievement, so the list must not grow beyond
 		// the 127 slots of shields.
 		for(int i = 0; i < achievs.Count; i++)
@@ -731,8 +716,6 @@ public class AchievManager : MonoBehaviour
 				shields[i] = Resources.Load<Sprite> ("Shields/" + ac.Shield);
 			}
 		}
-
-		float t2 = Time.realtimeSinceStartup;
 	}
 
 	//МЕТОДЫ ДЛЯ ВЫВОДА ИЗОБРАЖЕНИЙ СОХРАНЁННЫХ В ПАМЯТИ

@@ -9,9 +9,6 @@ public class HiddenBothLevelsView : EnhancedScrollerCellView
 
     public void SetData(ChooseLevelDataPair data)
     {
-        ChooseLevelData upperLevel = data.levelUp;
-        ChooseLevelData downLevel = data.levelDown;
-
         levelNumTextUp.text = "HIDDEN";
         levelNumTextDown.text = "HIDDEN";
     }

@@ -275,20 +275,15 @@ public class LeaderScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 		// Index order must match the order of the global slots in Start; any index outside 0-4
 		// returns 0, which shows "0" and is never submitted.
 		if(idx  == 0){
-			var passedLevels = LevelManager.Instance.sumPassedLevels();
-			return passedLevels;
+			return LevelManager.Instance.sumPassedLevels();
 		}else if(idx == 1){
-			var shots = LevelManager.Instance.sumShots();
-			return shots;
+			return LevelManager.Instance.sumShots();
 		}else if(idx == 2){
-			var hits = LevelManager.Instance.sumHits();
-			return hits;
+			return LevelManager.Instance.sumHits();
 		}else if(idx == 3){
-			var mostHitsInRow = LevelManager.Instance.getMostHitsInRow();
-			return mostHitsInRow;
+			return LevelManager.Instance.getMostHitsInRow();
 		}else if(idx == 4){
-			var levelsPassedFA = LevelManager.Instance.sumLevelsPassedFirstAttempt();
-			return levelsPassedFA;
+			return LevelManager.Instance.sumLevelsPassedFirstAttempt();
 		}
 		return 0;
 	}

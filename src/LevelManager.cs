@@ -751,9 +751,9 @@ public class LevelManager : MonoBehaviour {
 	public void saveShotsHitsInfo() {
 		SaveManager.Instance.saveAllShots(allShots);
 		SaveManager.Instance.saveAllHits(allHits);
-		SaveManager.Instance.saveAllCircles((int)allCircles);
-		SaveManager.Instance.saveAllTriangles((int)allTriangles);
-		SaveManager.Instance.saveAllSquares((int)allSquares);
+		SaveManager.Instance.saveAllCircles(allCircles);
+		SaveManager.Instance.saveAllTriangles(allTriangles);
+		SaveManager.Instance.saveAllSquares(allSquares);
 
 		PlayStoreManager.Instance.submitScoreForLeaderboard("leaderboard_total_shots", allShots);
 		PlayStoreManager.Instance.submitScoreForLeaderboard("leaderboard_total_hits", allHits);
@@ -1122,10 +1122,9 @@ public class LevelManager : MonoBehaviour {
 		// playTime holds the seconds of this session not yet folded into globalPlayTime. The sum
 		// is shown as whole hours and two-digit minutes, for example 3725 s becomes "1h 02m" and
 		// 90000 s becomes "25h 00m".
-		int minutes = (int)(allPlayTime / 60 % 60);
-		int hours = (int)(allPlayTime / 3600);
-		string inString = hours.ToString() + "h " + minutes.ToString("00") + "m";
-		return inString;
+		int minutes = allPlayTime / 60 % 60;
+		int hours = allPlayTime / 3600;
+		return hours.ToString() + "h " + minutes.ToString("00") + "m";
 	}
 
 	public void showLevelStats(int level)

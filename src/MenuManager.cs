@@ -303,7 +303,6 @@ public class MenuManager : MonoBehaviour {
 	/// </summary>
 	public void refreshLevelButtonsLabels () {
 		
-		int maxLevel = LevelManager.Instance.getCurrMaxLevel();
 		int actLevel = LevelManager.Instance.getActNumLevel();
 		
 		Level actLevelPack = LevelManager.Instance.getActLevelPack (true);

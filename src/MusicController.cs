@@ -61,7 +61,7 @@ public class MusicController : MonoBehaviour
 
 	AudioSource addAudioSource(AudioClip clip, bool loop, bool playAwake, float vol)
 	{
-		AudioSource ret = gameObject.AddComponent<AudioSource>() as AudioSource;
+		AudioSource ret = gameObject.AddComponent<AudioSource>();
 		ret.clip 		= clip;
 		ret.loop 		= loop;
 		ret.playOnAwake = playAwake;

@@ -747,8 +747,6 @@ public class PlayManager : MonoBehaviour {
 	}
 
 	private int countElemsToHit() {
-		int activeElems = 0;
-		int noActiveElems = 0;
 		int numElems = targetTransform.childCount;
 		int countAimElems = 0;  
 
@@ -757,13 +755,6 @@ public class PlayManager : MonoBehaviour {
 			// count elems with "AimElem" tag
 			if (targetTransform.GetChild (i).gameObject.tag.Equals ("AimElem")) {
 				countAimElems++;
-			}
-
-			//shot only active elements
-			if (targetTransform.GetChild (i).gameObject.activeSelf) {					
-				activeElems++;
-			} else {
-				noActiveElems++;
 			}
 		}
 
@@ -1011,7 +1002,7 @@ public class PlayManager : MonoBehaviour {
 				// time the group is fully passed.
 				if (levelNumber % 25 == 0) {
 					if (LevelManager.Instance.isFirstLevelPassed (levelNumber)) {
-						int levelsRange = (int) (levelNumber / 25);
+						int levelsRange = levelNumber / 25;
 						if (LevelManager.Instance.checkAllPassedLevelsFromRange (levelsRange)) {
 							showGroupCompletePanel = true;
 							LevelManager.Instance.saveGroupLevelsTotalShots (levelsRange);
@@ -1105,31 +1096,31 @@ public class PlayManager : MonoBehaviour {
 
 	private void moveWindowOutOfView(RectTransform myRectTrans) {
 		if (myRectTrans != null) {
-			myRectTrans.DOAnchorPosY ((float)Screen.height, 0.1f);	
+			myRectTrans.DOAnchorPosY (Screen.height, 0.1f);	
 		}
 	}
 
 	private void movePanelsOutOfView() {
 		if (achievsPanelRectTrans != null) {
-			achievsPanelRectTrans.DOAnchorPosX ((float)(-2 * Screen.width), 0.1f);	
+			achievsPanelRectTrans.DOAnchorPosX (-2 * Screen.width, 0.1f);	
 		}
 
 		if (newRecordPanelRectTrans != null) {
-			newRecordPanelRectTrans.DOAnchorPosX ((float)(-2 * Screen.width), 0.1f);	
+			newRecordPanelRectTrans.DOAnchorPosX (-2 * Screen.width, 0.1f);	
 		}
 
 		if (giftUndoPanelRectTrans != null) {
-			giftUndoPanelRectTrans.DOAnchorPosX ((float)(-2 * Screen.width), 0.1f);	
+			giftUndoPanelRectTrans.DOAnchorPosX (-2 * Screen.width, 0.1f);	
 		}
 
 		if (groupCompletePanelRectTrans != null) {
-			groupCompletePanelRectTrans.DOAnchorPosX ((float)(-2 * Screen.width), 0.1f);	
+			groupCompletePanelRectTrans.DOAnchorPosX (-2 * Screen.width, 0.1f);	
 		}
 	}
 
 	private void moveFailPanelsOutOfView() {
 		if (achievsPanelFailRectTrans != null) {
-			achievsPanelFailRectTrans.DOAnchorPosX ((float)(-2 * Screen.width), 0.1f);	
+			achievsPanelFailRectTrans.DOAnchorPosX (-2 * Screen.width, 0.1f);	
 		}
 	}
 
@@ -1171,7 +1162,7 @@ public class PlayManager : MonoBehaviour {
 		if (secondRectTrans != null) {
 			seq.AppendInterval (2.5f);
 			// Each shown panel stays 2.5 s before it slides out left and the next one slides in.
-			Tween tween1 = firstRectTrans.DOAnchorPosX ((float)(-2 * Screen.width), 0.7f).SetEase (Ease.OutBack);
+			Tween tween1 = firstRectTrans.DOAnchorPosX (-2 * Screen.width, 0.7f).SetEase (Ease.OutBack);
 			seq.Append (tween1);
 			Tween tween2 = secondRectTrans.DOAnchorPosX (0, 0.7f).SetEase (Ease.OutBack);
 			seq.Append (tween2);
@@ -1180,7 +1171,7 @@ public class PlayManager : MonoBehaviour {
 
 		if (thirdRectTrans != null) {
 			seq.AppendInterval (2.5f);
-			Tween tween1 = secondRectTrans.DOAnchorPosX ((float)(-2 * Screen.width), 0.7f).SetEase (Ease.OutBack);
+			Tween tween1 = secondRectTrans.DOAnchorPosX (-2 * Screen.width, 0.7f).SetEase (Ease.OutBack);
 			seq.Append (tween1);
 			Tween tween2 = thirdRectTrans.DOAnchorPosX (0, 0.7f).SetEase (Ease.OutBack);
 			seq.Append (tween2);
@@ -1189,7 +1180,7 @@ public class PlayManager : MonoBehaviour {
 
 		if (showGroupCompletePanel) {
 			seq.AppendInterval (2.5f);
-			Tween tween1 = lastRectTrans.DOAnchorPosX ((float)(-2 * Screen.width), 0.7f).SetEase (Ease.OutBack);
+			Tween tween1 = lastRectTrans.DOAnchorPosX (-2 * Screen.width, 0.7f).SetEase (Ease.OutBack);
 			seq.Append (tween1);
 			Tween tween2 = groupCompletePanelRectTrans.DOAnchorPosX (0, 0.7f).SetEase (Ease.OutBack);
 			seq.Append (tween2);
@@ -1199,7 +1190,7 @@ public class PlayManager : MonoBehaviour {
 	private void showFailPanels() {
 		if (showAchievsPanel) {
 			achievsPanelFail.SetActive (true);
-			Tween tween = achievsPanelFailRectTrans.DOAnchorPosX ((float) 0.0f, 0.7f).SetEase(Ease.OutBack);
+			achievsPanelFailRectTrans.DOAnchorPosX (0.0f, 0.7f).SetEase(Ease.OutBack);
 		}
 
 		runUndoInfoTween ();
@@ -1212,11 +1203,11 @@ public class PlayManager : MonoBehaviour {
 	private void slideDownWindow(RectTransform myRectTrans, SlideType slideType) {
 		if (myRectTrans != null) {
 			if (slideType == SlideType.SUCCESS_AND_PANELS) {
-				Tween tween = myRectTrans.DOAnchorPosY((float)0.0f, 0.7f).SetEase(Ease.OutBack).OnStart(movePanelsOutOfView).OnComplete(showSuccessPanels); 
+				myRectTrans.DOAnchorPosY(0.0f, 0.7f).SetEase(Ease.OutBack).OnStart(movePanelsOutOfView).OnComplete(showSuccessPanels); 
 			} else if (slideType == SlideType.FAIL_AND_PANELS) {
-				Tween tween = myRectTrans.DOAnchorPosY((float)0.0f, 0.4f).SetEase(Ease.OutBack).OnStart(moveFailPanelsOutOfView).OnComplete(showFailPanels); 
+				myRectTrans.DOAnchorPosY(0.0f, 0.4f).SetEase(Ease.OutBack).OnStart(moveFailPanelsOutOfView).OnComplete(showFailPanels); 
 			} else {
-				Tween tween = myRectTrans.DOAnchorPosY((float)0.0f, 0.7f).SetEase(Ease.OutBack); 
+				myRectTrans.DOAnchorPosY(0.0f, 0.7f).SetEase(Ease.OutBack); 
 			}
 		}
 	}
@@ -1323,7 +1314,7 @@ public class PlayManager : MonoBehaviour {
 	private void setGroupCompletePanel() {
 		if (groupCompletePanel != null) {	
 			levelsRangeText.text = "LEVELS " + (levelNumber - 24) + " - " + levelNumber;
-			int levelsRange = (int) (levelNumber / 25);
+			int levelsRange = levelNumber / 25;
 			int completeShots = LevelManager.Instance.countAllShotsFromPassedLevelsFromRange (levelsRange);
 			completeShotsText.text = completeShots.ToString ();
 		}
@@ -1810,7 +1801,7 @@ public class PlayManager : MonoBehaviour {
 			// ratio as the captured texture.
 			int adPlace = (int)Mathf.Floor(height * 0.15f);
 			height -= adPlace;
-			float yToXRatio = (float)height / (float)width;
+			float yToXRatio = (float)height / width;
 
 			Vector3[] corners = new Vector3[4];
 			rectTrans.GetWorldCorners (corners);
@@ -1890,26 +1881,18 @@ public class PlayManager : MonoBehaviour {
 			Vector3[] corners = new Vector3[4];
 			undoInfoPanelRectTrans.GetWorldCorners (corners);
 
-			float yMax = corners[1].y; 
-			float yMin = corners[0].y;
 			float currentHeight = corners[1].y - corners[0].y;
 			// The undo panel bounces up by a quarter of its world height. That world-space value
 			// is used directly as an anchored position.
 			int needHeight = (int)(currentHeight / 4);
 
-			Tween tween = undoInfoPanelRectTrans.DOAnchorPosY((float)needHeight, 0.3f).SetLoops(-1, LoopType.Yoyo).SetId("undotween"); 
+			undoInfoPanelRectTrans.DOAnchorPosY(needHeight, 0.3f).SetLoops(-1, LoopType.Yoyo).SetId("undotween"); 
 		}
 	}
 
 	private void slideDownWatermarkTween() {
 		if (watermarkRectTrans != null) {
-			Vector3[] corners = new Vector3[4];
-			watermarkRectTrans.GetWorldCorners (corners);
-
-			float yMax = corners[1].y; 
-			float yMin = corners[0].y;
-
-			watermarkRectTrans.DOAnchorPosY ((float)0, 0.4f);
+			watermarkRectTrans.DOAnchorPosY (0, 0.4f);
 		}
 	}
 
@@ -1921,16 +1904,10 @@ public class PlayManager : MonoBehaviour {
 
 	private void runWatermarkTween() {
 		if (watermarkRectTrans != null) {
-			Vector3[] corners = new Vector3[4];
-			watermarkRectTrans.GetWorldCorners (corners);
-
-			float yMax = corners[1].y; 
-			float yMin = corners[0].y;
-
 			// The watermark rises above the ad strip that the capture leaves out, and is slid back
 			// down after the capture.
 			int adTop = (int)Mathf.Floor(Screen.height * 0.15f);
-			watermarkRectTrans.DOAnchorPosY ((float)adTop, 0.4f);
+			watermarkRectTrans.DOAnchorPosY (adTop, 0.4f);
 		}
 	}
 

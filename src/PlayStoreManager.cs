@@ -214,8 +214,7 @@ public class PlayStoreManager : MonoBehaviour {
 			return -1;
 		}
 		
-		long myLongScore = myScore.LongScore;
-		return myLongScore;
+		return myScore.LongScore;
 	}
 
 
@@ -435,10 +434,8 @@ public class PlayStoreManager : MonoBehaviour {
 
 			bool groupPassedCompleteLevels = LevelManager.Instance.checkAllPassedLevelsFromRange(i);
 
-			string showedValue = string.Empty;
 			if (groupPassedCompleteLevels) {
 				int groupShots = LevelManager.Instance.countAllShotsFromPassedLevelsFromRange(i);
-				showedValue = groupShots.ToString();
 
 				_leadResults.Add (new LeadResult (leaderboardName, gpLeaderboardID, false, groupShots));
 			}
@@ -469,29 +466,24 @@ public class PlayStoreManager : MonoBehaviour {
 	/// </summary>
 	private int getValueToShow(int idx) {
 		if (idx == 0) {
-			int completedLevels = LevelManager.Instance.sumPassedLevels();
-			return completedLevels;
+			return LevelManager.Instance.sumPassedLevels();
 		}
 
 		if (idx == 1) {
-			int allShots = LevelManager.Instance.sumShots();
-			return allShots;
+			return LevelManager.Instance.sumShots();
 		}
 
 		if (idx == 2) {
-			int allHits = LevelManager.Instance.sumHits();
-			return allHits;
+			return LevelManager.Instance.sumHits();
 		}
 
 		if (idx == 3) {
-			int maxHitsInRow = LevelManager.Instance.getMostHitsInRow();
-			return maxHitsInRow;
+			return LevelManager.Instance.getMostHitsInRow();
 
 		}
 
 		if (idx == 4) {
-			int allFirstShotLevels = LevelManager.Instance.sumLevelsPassedFirstAttempt();
-			return allFirstShotLevels;
+			return LevelManager.Instance.sumLevelsPassedFirstAttempt();
 		}
 		return 0;
 	}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using System.Collections.Generic;
 
 /// <summary>
 /// Crosshair pair driven by per-level DOTween sequences; positions are read by other scripts
@@ -92,7 +91,7 @@ public class SightsMove : MonoBehaviour
 				if (horizSequence != null && vertSequence != null) {
 						// Uses the shorter duration so the same random time is valid for both
 						// sequences.
-						maxSeconds = Mathf.Min (new List<float> { horizSequence.Duration (false), vertSequence.Duration (false) }.ToArray ());
+						maxSeconds = Mathf.Min (horizSequence.Duration (false), vertSequence.Duration (false));
 				} else if (horizSequence == null) {
 						maxSeconds = vertSequence.Duration (false);
 				} else if (vertSequence == null) {

@@ -21,9 +21,7 @@ public class SocialShare
 		/// </summary>
 		public bool showExclamation ()
 		{
-				bool res = true;
-
-				res = facebookLike && facebookShare && googleShare && twitterShare && instagramShare && rateUs;
+				bool res = facebookLike && facebookShare && googleShare && twitterShare && instagramShare && rateUs;
 
 				return !res;
 		}

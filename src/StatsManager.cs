@@ -203,22 +203,19 @@ public class StatsManager : MonoBehaviour {
 		// total attempts
 		else if (idx == 1)
 		{
-			int sumAttempts = LevelManager.Instance.sumAttempts();
-			return sumAttempts.ToString();
+			return LevelManager.Instance.sumAttempts().ToString();
 		}
 
 		// total shots
 		else if (idx == 2)
 		{
-			int sumShots = LevelManager.Instance.sumShots();
-			return sumShots.ToString();
+			return LevelManager.Instance.sumShots().ToString();
 		}
 
 		// total hits
 		else if (idx == 3)
 		{
-			int sumHits = LevelManager.Instance.sumHits();
-			return sumHits.ToString();
+			return LevelManager.Instance.sumHits().ToString();
 		}
 
 		// accuracy
@@ -233,7 +230,7 @@ public class StatsManager : MonoBehaviour {
 			}
 			// Example: 7 hits of 9 shots gives 77.7777 shown as "77.8 %"; zero shots is handled
 			// above to avoid NaN.
-			return (((float)hits/(float)shots) * 100f).ToString("0.#") + " %";
+			return (((float)hits/shots) * 100f).ToString("0.#") + " %";
 		}
 
 		// total time in game

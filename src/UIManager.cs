@@ -177,13 +177,11 @@ public class UIManager : MonoBehaviour {
 	}
 
 	private int getUndoReward () {
-		int returnVal = 2;
-		return returnVal;
+		return 2;
 	}
 
 	private int actualUndoReward() {
-		int actUndos = 2;
-		return actUndos;
+		return 2;
 	}
 
 	public void buyRemoveAds() {
