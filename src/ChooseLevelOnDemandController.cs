@@ -103,7 +103,7 @@ public class ChooseLevelOnDemandController : MonoBehaviour, IEnhancedScrollerDel
         // duplicating pairs.
         _data.Clear();
 
-        for (int levelNum = 1; levelNum <= 200; levelNum += 2)
+        for (int levelNum = 1; levelNum <= LevelManager.MAX_LEVEL; levelNum += 2)
         {
             Level actualLevel = LevelManager.Instance.getLevelPack(levelNum);
             Level downLevel = LevelManager.Instance.getLevelPack(levelNum + 1);
@@ -307,7 +307,7 @@ public class ChooseLevelOnDemandController : MonoBehaviour, IEnhancedScrollerDel
         catch (System.OverflowException)
         {
         }
-        if (insertedLevel >= 1 && insertedLevel <= 200)
+        if (insertedLevel >= 1 && insertedLevel <= LevelManager.MAX_LEVEL)
         {
             otherLevelInputField.text = string.Empty;
             otherLevelInputField.DeactivateInputField();

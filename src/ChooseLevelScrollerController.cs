@@ -126,7 +126,7 @@ public class ChooseLevelScrollerController : MonoBehaviour, IEnhancedScrollerDel
 
         // Regular pairs come first: levels 1–200 as indices 0–99 when all exist. A missing level
         // drops its whole pair.
-        for (int levelNum = 1; levelNum <= 200; levelNum += 2)
+        for (int levelNum = 1; levelNum <= LevelManager.MAX_LEVEL; levelNum += 2)
         {
             Level actualLevel = LevelManager.Instance.getLevelPack(levelNum);
             Level downLevel = LevelManager.Instance.getLevelPack(levelNum + 1);
@@ -163,20 +163,20 @@ public class ChooseLevelScrollerController : MonoBehaviour, IEnhancedScrollerDel
 
         // Runs with 1,3,5,7,9,11, giving 6 pairs for hidden levels 1–12. These get level numbers
         // 201–212 and names "Hidden01"–"Hidden12".
-        for (int levelNum = 1; levelNum <= 1+1+9; levelNum += 2)
+        for (int levelNum = 1; levelNum < LevelManager.MAX_HIDDEN_LEVEL; levelNum += 2)
         {
             bool isUpHiddenAvailable = LevelManager.Instance.isHiddenAvailable(levelNum);
             bool isDownHiddenAvailable = LevelManager.Instance.isHiddenAvailable(levelNum + 1);
             ChooseLevelData upHiddenLevelData = new ChooseLevelData()
             {
-                levelNum = levelNum + 200,
+                levelNum = levelNum + LevelManager.MAX_LEVEL,
                 isAvailable = isUpHiddenAvailable,
                 isHidden = true,
                 levelName = "Hidden" + levelNum.ToString("00"),
             };
             ChooseLevelData downHiddenLevelData = new ChooseLevelData()
             {
-                levelNum = levelNum + 200 + 1,
+                levelNum = levelNum + LevelManager.MAX_LEVEL + 1,
                 isAvailable = isDownHiddenAvailable,
                 isHidden = true,
                 levelName = "Hidden" + (levelNum + 1).ToString("00"),
@@ -396,7 +396,7 @@ public class ChooseLevelScrollerController : MonoBehaviour, IEnhancedScrollerDel
         catch (System.OverflowException)
         {
         }
-        if (insertedLevel >= 1 && insertedLevel <= 200)
+        if (insertedLevel >= 1 && insertedLevel <= LevelManager.MAX_LEVEL)
         {
             otherLevelInputField.text = string.Empty;
             otherLevelInputField.DeactivateInputField();

@@ -439,7 +439,7 @@ public class PlayManager : MonoBehaviour {
 			setColorsForFixedLevels ();
 		}
 
-		if (levelNumber == 200) {
+		if (levelNumber == LevelManager.MAX_LEVEL) {
 			playerLeft = GameObject.Find ("PlayerLeft");
 			playerRight = GameObject.Find ("PlayerRight");
 			congratLine = GameObject.Find ("CongratLine");
@@ -970,10 +970,10 @@ public class PlayManager : MonoBehaviour {
 			MusicController.Instance.playLevelSuccessClip ();
 			LevelManager.Instance.setPassedForLevel (levelNumber);
 
-			if (levelNumber == 200) {
+			if (levelNumber == LevelManager.MAX_LEVEL) {
 				// On level 200, the congratulation line appears only when all 200 levels are
 				// passed, and the success window is delayed to 4 s.
-				if (LevelManager.Instance.sumPassedLevels() == 200){
+				if (LevelManager.Instance.sumPassedLevels() == LevelManager.MAX_LEVEL){
 					showHideCongratLine(true);
 					waitToShowSuccessWindow = 4.0f;
 				}

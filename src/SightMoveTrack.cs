@@ -308,9 +308,7 @@ public class SightMoveTrack
 			} 
 			else 
 			{
-				// MAX_AIM_POS is passed here as the duration of the sweep, 3.7 s, not as a
-				// position.
-				return fullRangeVerticalMove(myTarget, actPos, MAX_AIM_POS, Ease.Linear, 3.2f, -3.2f);
+				return fullRangeVerticalMove(myTarget, actPos, 3.7f, Ease.Linear, 3.2f, -3.2f);
 			}
 		}
 		else if (level == 9129)
