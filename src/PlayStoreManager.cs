@@ -148,18 +148,18 @@ public class PlayStoreManager : MonoBehaviour {
 			return;
 		}
 
-		List<Achievment> acklist = AchievManager.Instance.getAchievmentsList();
-		if (acklist == null) {
+		List<Achievment> achievList = AchievManager.Instance.getAchievmentsList();
+		if (achievList == null) {
 			return;
 		}
 
 		
 		// Only completed local achievements are pushed, and only if the online one is found by
 		// category name and not yet unlocked.
-		for (int i = 0; i < acklist.Count; i++) {
-			Achievment ack = acklist[i];
-			if (ack.Completed) {
-				string catName = ack.CategoryName;
+		for (int i = 0; i < achievList.Count; i++) {
+			Achievment achiev = achievList[i];
+			if (achiev.Completed) {
+				string catName = achiev.CategoryName;
 
 				GPAchievement gpAchiev = findAchievByName(catName);
 				if (gpAchiev == null) {
@@ -167,7 +167,7 @@ public class PlayStoreManager : MonoBehaviour {
 				}
 
 				if (gpAchiev.State != GPAchievementState.STATE_UNLOCKED) {
-					unlockAchievement(ack.AchievNameGP);
+					unlockAchievement(achiev.AchievNameGP);
 				}
 			}
 		}

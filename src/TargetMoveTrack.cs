@@ -226,22 +226,22 @@ public class TargetMoveTrack
             return constanceTrack(myTarget, 93, -1, Ease.InOutCubic, 4f);
         }
 
-        // With pauseBefore true, each 90 degree step waits rotTime first and then turns for 1
+        // With pauseBefore true, each 90 degree step waits pauseTime first and then turns for 1
         // second. Four steps add up to a full 360 degrees, so a Restart loop starts again from the
         // same facing.
         if (level == 9080)
         {
-            float rotTime = 2f;
-            pauses.Add(rotTime);
+            float pauseTime = 2f;
+            pauses.Add(pauseTime);
             rotates.Add(new RotateDef(90, -1, 1f, Ease.Linear, true));
 
-            pauses.Add(rotTime);
+            pauses.Add(pauseTime);
             rotates.Add(new RotateDef(90, -1, 1f, Ease.Linear, true));
 
-            pauses.Add(rotTime);
+            pauses.Add(pauseTime);
             rotates.Add(new RotateDef(90, -1, 1f, Ease.Linear, true));
 
-            pauses.Add(rotTime);
+            pauses.Add(pauseTime);
             rotates.Add(new RotateDef(90, -1, 1f, Ease.Linear, true));
 
             return rotateSequence(myTarget, rotates, pauses, LoopType.Restart, true);
@@ -250,21 +250,21 @@ public class TargetMoveTrack
 
         if (level == 9167 || level == 9166)
         {
-            float rotTime = 2f;
+            float pauseTime = 2f;
             if (level == 9166)
             {
-                rotTime = 1.75f;
+                pauseTime = 1.75f;
             }
-            pauses.Add(rotTime);
+            pauses.Add(pauseTime);
             rotates.Add(new RotateDef(90, -1, 1f, Ease.Linear, true));
 
-            pauses.Add(rotTime);
+            pauses.Add(pauseTime);
             rotates.Add(new RotateDef(90, -1, 1f, Ease.Linear, true));
 
-            pauses.Add(rotTime);
+            pauses.Add(pauseTime);
             rotates.Add(new RotateDef(90, -1, 1f, Ease.Linear, true));
 
-            pauses.Add(rotTime);
+            pauses.Add(pauseTime);
             rotates.Add(new RotateDef(90, -1, 1f, Ease.Linear, true));
 
             return rotateSequence(myTarget, rotates, pauses, LoopType.Restart, true);
